@@ -1,0 +1,180 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Steamworks;
+using System.Threading;
+
+/// <summary>
+/// Finds a Steam leaderboard by name, uploads scores to it and copies the downloaded entries into
+/// parallel name, score and rank arrays for display.
+/// </summary>
+public class arcade_LeaderboardController : MonoBehaviour
+{
+
+    public static arcade_LeaderboardController instance;
+
+    public static string leaderboardName = "_arcadeLeaderboard";
+    private static string s_leaderboardName = "_arcadeLeaderboard";
+
+    public string userName;
+    public string leaderboardTitle;
+
+    public string[] leaderboardNameList = new string[10];
+    public int[] leaderboardScoreList = new int[10];
+    public int[] leaderboardRankList = new int[10];
+    public Texture2D[] downloadedAvatarUserList = new Texture2D[10];
+
+    const ELeaderboardUploadScoreMethod s_leaderboardMethod = ELeaderboardUploadScoreMethod.k_ELeaderboardUploadScoreMethodKeepBest;
+
+    public static SteamLeaderboard_t m_SteamLeaderboard;
+    public static SteamLeaderboardEntries_t m_SteamLeaderboardEntries;
+
+    public static LeaderboardEntry_t[] m_nLeaderboardEntries = new LeaderboardEntry_t[10];
+
+    private static bool s_initialized = false;
+
+    private static System.Threading.Timer timer1;
+
+    private static CallResult<LeaderboardFindResult_t> m_findResult = new CallResult<LeaderboardFindResult_t>();
+    private static CallResult<LeaderboardScoreUploaded_t> m_uploadResult = new CallResult<LeaderboardScoreUploaded_t>();
+    private static CallResult<LeaderboardScoresDownloaded_t> m_ScoreDownloaded = new CallResult<LeaderboardScoresDownloaded_t>();
+
+    private void Awake()
+    {
+        Init();
+        instance = this;
+    }
+
+    void OnEnable()
+    {
+        if (SteamManager.Initialized)
+        {
+            // Recreates the call results bound to this instance, because
+            // OnLeaderboardScoreDownloaded is an instance method that fills this object's lists.
+            m_findResult = CallResult<LeaderboardFindResult_t>.Create(OnLeaderboardFindResult);
+            m_uploadResult = CallResult<LeaderboardScoreUploaded_t>.Create(OnLeaderboardUploadResult);
+            m_ScoreDownloaded = CallResult<LeaderboardScoresDownloaded_t>.Create(OnLeaderboardScoreDownloaded);
+        }
+    }
+
+    void Update()
+    {
+        // Changing the public static leaderboardName at runtime reruns the lookup against the new
+        // board on the next frame.
+        if (s_leaderboardName != leaderboardName)
+        {
+            s_leaderboardName = leaderboardName;
+            Init();
+        }
+
+
+    }
+
+    public static void UpdateScore(int score)
+    {
+        if (!s_initialized)
+        {
+            Debug.Log("Não é possível carregar na tabela de classificação porque ainda não está carregado");
+            return;
+        }
+
+        Debug.Log("uploading score(" + score + ") para o steam leaderboard(" + s_leaderboardName + ")");
+
+        // KeepBest means a lower score is sent but the stored best is not replaced;
+        // m_bScoreChanged in the upload result shows which happened.
+        SteamAPICall_t hSteamAPICall = SteamUserStats.UploadLeaderboardScore(m_SteamLeaderboard, s_leaderboardMethod, score, null, 0);
+        m_uploadResult.Set(hSteamAPICall, OnLeaderboardUploadResult);
+    }
+
+    public void DownloadScore()
+    {
+        if (!s_initialized)
+        {
+            Debug.Log("Não é possível baixar na tabela de classificação porque ainda não está carregado");
+            return;
+        }
+
+        // Requests up to ten entries centred on the user: four ranks above to five below. Fewer
+        // come back near the top or bottom of the board.
+        SteamAPICall_t hSteamAPICall = SteamUserStats.DownloadLeaderboardEntries(m_SteamLeaderboard, ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobalAroundUser, -4, 5);
+        m_ScoreDownloaded.Set(hSteamAPICall);
+
+    }
+
+    public static void DownloadScorePerUser()
+    {
+        if (!s_initialized)
+        {
+            Debug.Log("Não é possível baixar na tabela de classificação porque ainda não está carregado");
+            return;
+        }
+
+        // Downloads only the local user's own entry. It shares the download callback, so it
+        // overwrites slot 0, and the loop reads nine further slots.
+        CSteamID[] specialUsers = { SteamUser.GetSteamID() };
+
+        SteamAPICall_t hSteamAPICall = SteamUserStats.DownloadLeaderboardEntriesForUsers(m_SteamLeaderboard, specialUsers, specialUsers.Length);
+        m_ScoreDownloaded.Set(hSteamAPICall);
+    }
+
+
+    public static void Init()
+    {
+        // The board handle is only valid after OnLeaderboardFindResult runs, so uploads and
+        // downloads are refused until s_initialized is set.
+        SteamAPICall_t hSteamAPICall = SteamUserStats.FindLeaderboard(s_leaderboardName);
+        m_findResult.Set(hSteamAPICall, OnLeaderboardFindResult);
+
+        InitTimer();
+    }
+
+    static void OnLeaderboardFindResult(LeaderboardFindResult_t pCallback, bool failure)
+    {
+        Debug.Log("STEAM LEADERBOARDS: Found - " + pCallback.m_bLeaderboardFound + " leaderboardID - " + pCallback.m_hSteamLeaderboard.m_SteamLeaderboard);
+        m_SteamLeaderboard = pCallback.m_hSteamLeaderboard;
+        // Set even when m_bLeaderboardFound is false, so later calls may use a handle that names
+        // no board.
+        s_initialized = true;
+    }
+    static void OnLeaderboardUploadResult(LeaderboardScoreUploaded_t pCallback, bool failure)
+    {
+        Debug.Log("STEAM LEADERBOARDS: failure - " + failure + " Completed - " + pCallback.m_bSuccess + " NewScore: " + pCallback.m_nGlobalRankNew + " Score " + pCallback.m_nScore + " HasChanged - " + pCallback.m_bScoreChanged);
+    }
+
+    void OnLeaderboardScoreDownloaded(LeaderboardScoresDownloaded_t pCallback, bool failure)
+    {
+        Debug.Log("[" + LeaderboardScoresDownloaded_t.k_iCallback + " - LeaderboardScoresDownloaded] - " + pCallback.m_hSteamLeaderboard + " -- " + pCallback.m_hSteamLeaderboardEntries + " -- " + pCallback.m_cEntryCount);
+
+        m_SteamLeaderboardEntries = pCallback.m_hSteamLeaderboardEntries;
+
+        if (!failure)
+        {
+            // Always reads all ten slots even when m_cEntryCount is smaller, so slots past the
+            // returned count hold whatever GetDownloadedLeaderboardEntry leaves there.
+            for (int index = 0; index < m_nLeaderboardEntries.Length; index++)
+            {
+                // Index i of the entries array lines up with index i of the three display lists;
+                // keep them the same length.
+                SteamUserStats.GetDownloadedLeaderboardEntry(pCallback.m_hSteamLeaderboardEntries, index, out m_nLeaderboardEntries[index], null, 0);
+
+                leaderboardScoreList[index] = m_nLeaderboardEntries[index].m_nScore;
+                leaderboardNameList[index] = SteamFriends.GetFriendPersonaName(m_nLeaderboardEntries[index].m_steamIDUser);
+                leaderboardRankList[index] = m_nLeaderboardEntries[index].m_nGlobalRank;
+            }
+
+            userName = SteamFriends.GetPersonaName();
+        }
+    }
+
+    public static void InitTimer()
+    {
+        // Starts a new timer on every Init without disposing the previous one, and calls
+        // RunCallbacks once a second from a thread-pool thread rather than the main thread.
+        timer1 = new System.Threading.Timer(timer1_Tick, null, 0, 1000);
+
+    }
+    private static void timer1_Tick(object state)
+    {
+        SteamAPI.RunCallbacks();
+    }
+
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Serializable so the sprite pair can be assigned in the Inspector.
+/// </summary>
+[System.Serializable]
+public class DarkBox {
+	
+	public Sprite closedBox;
+	public Sprite OpenBox;
+	
+}
