@@ -207,8 +207,6 @@ public class LevelGenerator : MonoBehaviour {
 					Vector3 rightTile = new Vector3 (item.x + tileSize, item.y);
 					Vector3 topTile = new Vector3 (item.x, item.y + tileSize);
 
-					// The loop keeps scanning after a match, so every qualifying tile gets its own
-					// portal; createdPortal ends up pointing at the last one created.
 					if (createdTiles.Contains (item) && createdTiles.Contains (bottomTile) && createdTiles.Contains (leftTile) && createdTiles.Contains (rightTile) && createdTiles.Contains (topTile))
 					{
 						GameObject newPortal = Instantiate (portal, item, transform.rotation) as GameObject;
@@ -222,6 +220,7 @@ public class LevelGenerator : MonoBehaviour {
 
 						portalInScene = true;
 						Debug.Log ("create portal");
+						break;
 					}
 				}			
 			} //fim do foreach
