@@ -151,8 +151,7 @@ public class optionsUIcontroller : MonoBehaviour {
     public void _soundVolButtonLeft() {
         soundVol--;
         if (soundVol < 0) {
-            // Adding 100 makes -1 become 99.
-            soundVol += 100;
+            soundVol = 100;
         }
     }
     public void _soundVolButtonRight() {

@@ -46,6 +46,7 @@ namespace UnityEngine
 		public Component AddComponent(Type type)
 		{
 			Component c = Attach((Component)Activator.CreateInstance(type, true));
+			if (type.Assembly != typeof(GameObject).Assembly) FillSerialized(c);
 			Host.Added(c);
 			return c;
 		}

@@ -189,11 +189,13 @@ namespace UnityEngine
 		}
 		static bool Startable(MonoBehaviour mb) => !mb.started && mb.awoken && mb.enabledValue && Live(mb);
 
+		// Scripts that come alive during this pass get the message from the next frame on.
 		static void Each(string message)
 		{
-			foreach (MonoBehaviour mb in Behaviours())
-				if (mb.started && mb.enabledValue && Live(mb)) Call(mb, message);
+			foreach (MonoBehaviour mb in Behaviours().Where(Running).ToArray())
+				if (Running(mb)) Call(mb, message);
 		}
+		static bool Running(MonoBehaviour mb) => mb.started && mb.enabledValue && Live(mb);
 
 		// Messages, found by name (private ones too) and cached per type.
 		static MethodInfo Find(Type type, string name)

@@ -68,9 +68,24 @@ namespace UnityEngine
 
 		static bool Serializable(Type t) =>
 			t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)
-			|| t.IsValueType && t.Assembly == typeof(Object).Assembly
+			|| t.IsValueType && t.Assembly == typeof(Object).Assembly || Nested(t)
 			|| t.IsArray && Serializable(t.GetElementType())
 			|| t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) && Serializable(t.GetGenericArguments()[0]);
+
+		// A [Serializable] class of the game's, kept by value inside the script that holds it.
+		static bool Nested(Type t) => t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly;
+
+		// As the serializer leaves them, a script's public arrays, lists and nested classes are never null.
+		internal static void FillSerialized(object target)
+		{
+			foreach (FieldInfo f in target.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+				if (f.GetValue(target) == null && !f.IsInitOnly && (f.FieldType.IsArray || Nested(f.FieldType) || f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)) && Serializable(f.FieldType))
+				{
+					object empty = f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType, true);
+					f.SetValue(target, empty);
+					if (Nested(f.FieldType)) FillSerialized(empty);
+				}
+		}
 
 		static object Remap(object value, Dictionary<Object, Object> map)
 		{
@@ -85,6 +100,11 @@ namespace UnityEngine
 					var result = (IList)Activator.CreateInstance(value.GetType());
 					foreach (object item in list) result.Add(Remap(item, map));
 					return result;
+				case object nested when Nested(value.GetType()):
+					object byValue = Activator.CreateInstance(value.GetType(), true);
+					foreach (FieldInfo f in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+						if (Serializable(f.FieldType)) f.SetValue(byValue, Remap(f.GetValue(nested), map));
+					return byValue;
 				default: return value;
 			}
 		}

@@ -15,9 +15,11 @@ namespace UnityEngine
 		public static int GetInt(string key, int defaultValue = 0) => ints.TryGetValue(key, out int v) ? v : defaultValue;
 		public static float GetFloat(string key, float defaultValue = 0) => floats.TryGetValue(key, out float v) ? v : defaultValue;
 		public static string GetString(string key, string defaultValue = "") => strings.TryGetValue(key, out string v) ? v : defaultValue;
-		public static void SetInt(string key, int value) => ints[key] = value;
-		public static void SetFloat(string key, float value) => floats[key] = value;
-		public static void SetString(string key, string value) => strings[key] = value;
+		// A key holds one value, as in Unity: setting it under one type drops it from the others, and
+		// reading it as another type gives the default.
+		public static void SetInt(string key, int value) { DeleteKey(key); ints[key] = value; }
+		public static void SetFloat(string key, float value) { DeleteKey(key); floats[key] = value; }
+		public static void SetString(string key, string value) { DeleteKey(key); strings[key] = value; }
 		public static bool HasKey(string key) => ints.ContainsKey(key) || floats.ContainsKey(key) || strings.ContainsKey(key);
 
 		/// <summary>Every pref as "key = value", by key, for a host to show.</summary>
