@@ -7,8 +7,6 @@ using Object = UnityEngine.Object;
 /// played in story level "1" from the example, beside the generated floor.</summary>
 public class CombatTests : TestKit
 {
-    static PlayerController Player => PlayerController.instance;
-    static GameManager Game => GameManager.instance;
     /// <summary>An empty spot far from the generated floor, where the player is put once the level is ready.</summary>
     static readonly Vector3 Arena = new Vector3(40, 40, 0);
 
@@ -91,7 +89,6 @@ public class CombatTests : TestKit
         Host.SetKey(KeyCode.Tab, false);
         Host.Frames(1);
         Assert.False(Named("miniMap").GetComponent<Camera>().enabled);
-        Assert.Empty(Errors());
     }
 
     // Job 12 rule: the right stick fully tilted hands the aim to the gamepad (both sticks aim), the mouse's fire key takes it back.

@@ -7,21 +7,13 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>The level jobs (8, 9's level side, 11, 16, 20, 21), played from the example's levels.</summary>
-public class LevelTests : TestKit, IDisposable
+public class LevelTests : TestKit
 {
     const string Board = "_singlePlayerLeaderboard";
     const ulong Me = 7;
 
-    static PlayerController Player => PlayerController.instance;
-    static GameManager Game => GameManager.instance;
     static LevelGenerator Gen => Find<LevelGenerator>();
     static bool Shown(string name) => Named(name).activeInHierarchy;
-
-    public new void Dispose()
-    {
-        base.Dispose();
-        Assert.Empty(Errors());
-    }
 
     /// <summary>A story run as the previous level's portal saves it.</summary>
     static void StoryRun(int score, int best)
@@ -76,40 +68,6 @@ public class LevelTests : TestKit, IDisposable
     }
 
     static GameObject Portal => Named("portal(Clone)");
-
-    /// <summary>Walks the player with the movement axes until it stands at (x, y).</summary>
-    static void WalkTo(Vector2 to)
-    {
-        for (int i = 0; i < 600 && Vector2.Distance(Player.transform.position, to) > 0.04f; i++)
-        {
-            Vector2 d = to - (Vector2)Player.transform.position;
-            Host.SetAxis("Horizontal", Math.Abs(d.x) < 0.04f ? 0 : Math.Sign(d.x));
-            Host.SetAxis("Vertical", Math.Abs(d.y) < 0.04f ? 0 : Math.Sign(d.y));
-            Host.Frames(1);
-        }
-        Host.SetAxis("Horizontal", 0);
-        Host.SetAxis("Vertical", 0);
-    }
-
-    /// <summary>One push of the stick down (+1) or up (-1) through a menu, then its cooldown.</summary>
-    static void Step(int down)
-    {
-        Host.SetAxis("Vertical", -down);
-        Host.Frames(1);
-        Host.SetAxis("Vertical", 0);
-        Host.Frames(8);
-    }
-
-    /// <summary>Moves the selection down until the shown button is highlighted, then confirms it.</summary>
-    static void Go(string label)
-    {
-        Func<button> selected = () => Host.SceneObjects().Where(g => g.activeInHierarchy).Select(g => g.GetComponent<button>())
-            .FirstOrDefault(b => b && b.GetComponent<Image>().sprite == b.onButton);
-        for (int i = 0; i < 10 && selected()?.txtIng != label; i++) Step(1);
-        Assert.Equal(label, selected()?.txtIng);
-        Host.Press(KeyCode.Return);
-        Host.Frames(1);
-    }
 
     /// <summary>Delivers the Steam results now and waits for a leaderboard timer that took them first.</summary>
     static void Steam(Func<bool> delivered)
@@ -234,7 +192,7 @@ public class LevelTests : TestKit, IDisposable
         Kill(Enemies());
         Assert.True(Portal.activeSelf);
         Until(() => !Game.lockAll, 120, "unlock");
-        WalkTo(Portal.transform.position);
+        WalkTo(Portal.transform.position.x, Portal.transform.position.y);
         Until(() => SceneName == "center shop", 80, "shop");
         Assert.Equal(1, PlayerPrefs.GetInt("savedGame"));
     }
@@ -285,7 +243,7 @@ public class LevelTests : TestKit, IDisposable
         Play("1");
         AudioSource ambience = Named("ambience").GetComponent<AudioSource>();
         Assert.False(ambience.enabled);
-        WalkTo(new Vector2(0, -1));
+        WalkTo(0, -1);
         Host.Frames(2);
         Assert.True(ambience.enabled);
         Assert.Null(Named("soundArea"));

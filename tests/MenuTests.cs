@@ -7,32 +7,22 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>The menu jobs (1-7, 9's menu side, 10), driven as a player would from the example's scenes.</summary>
-public class MenuTests : TestKit, IDisposable
+public class MenuTests : TestKit
 {
     readonly string dir = Directory.CreateTempSubdirectory("menutests").FullName;
 
     public MenuTests() => Host.PersistentDataPath = dir;
 
-    public new void Dispose()
+    public override void Dispose()
     {
-        base.Dispose();
         Directory.Delete(dir, true);
-        Assert.Empty(Errors());
+        base.Dispose();
     }
 
     static void Menu()
     {
         Host.LoadScene("MainMenu");
         Host.Frames(1);
-    }
-
-    /// <summary>One push of the stick: down (+1) or up (-1), then the menu's cooldown.</summary>
-    static void Step(int down)
-    {
-        Host.SetAxis("Vertical", -down);
-        Host.Frames(1);
-        Host.SetAxis("Vertical", 0);
-        Host.Frames(8);
     }
 
     /// <summary>One push left (-1) or right (+1) on the highlighted option.</summary>
@@ -50,18 +40,7 @@ public class MenuTests : TestKit, IDisposable
         Host.Frames(1);
     }
 
-    static button Highlighted() => Host.SceneObjects().Where(g => g.activeInHierarchy)
-        .Select(g => g.GetComponent<button>()).FirstOrDefault(b => b && b.GetComponent<Image>().sprite == b.onButton);
-
     static Text Label(button b) => b.GetComponentInChildren<Text>();
-
-    /// <summary>Moves down until the button (by English text or object name) is highlighted, then confirms.</summary>
-    static void Go(string name)
-    {
-        for (int i = 0; i < 15 && Highlighted()?.txtIng != name && Highlighted()?.name != name; i++) Step(1);
-        Assert.True(Highlighted()?.txtIng == name || Highlighted()?.name == name, name + " not reached");
-        Confirm();
-    }
 
     static Text ValueOf(string option) => Host.SceneObjects().Select(g => g.GetComponent<button>())
         .First(b => b && b.txtIng == option).gameObject.GetComponentsInChildren<Text>().First(t => t.name == "value");

@@ -8,8 +8,6 @@ using Xunit;
 /// <summary>The shops (job 17), the snake boss (19) and achievements (22), played from the example's scenes.</summary>
 public class ShopBossTests : TestKit
 {
-    static PlayerController Player => PlayerController.instance;
-    static GameManager Game => GameManager.instance;
 
     /// <summary>A run in story mode (or arcade, with the "_arcade" keys), as a previous level leaves it.</summary>
     static void Run(bool arcade, int coins, int diamonds, int limitLife, int life, int weapon1, int weapon2)
@@ -31,23 +29,6 @@ public class ShopBossTests : TestKit
     {
         Host.LoadScene(scene);
         Until(() => !Player.disabled, 60, "spawn");
-    }
-
-    /// <summary>Walks the player with the movement axes until it stands at (x, y).</summary>
-    static void WalkTo(float x, float y)
-    {
-        for (int i = 0; i < 400; i++)
-        {
-            Vector3 d = new Vector3(x, y, 0) - Player.transform.position;
-            if (Math.Abs(d.x) < 0.04f && Math.Abs(d.y) < 0.04f) break;
-            Host.SetAxis("Horizontal", Math.Abs(d.x) < 0.04f ? 0 : Math.Sign(d.x));
-            Host.SetAxis("Vertical", Math.Abs(d.y) < 0.04f ? 0 : Math.Sign(d.y));
-            Host.Frames(1);
-        }
-        Host.SetAxis("Horizontal", 0);
-        Host.SetAxis("Vertical", 0);
-        Host.Frames(1);
-        Assert.True(Vector2.Distance(Player.transform.position, new Vector2(x, y)) < 0.1f, "player did not reach " + x + ", " + y);
     }
 
     static void Buy(float x)
@@ -84,7 +65,6 @@ public class ShopBossTests : TestKit
         rack = Named("arsenal0").GetComponent<arsenal>();
         Assert.True(rack.enabledWeapon);
         Assert.Equal(1, rack.idWeapon);
-        Assert.Empty(Errors());
     }
 
     /// <summary>Points the mouse at a world point (the camera eases after it) and clicks once.</summary>
@@ -134,7 +114,6 @@ public class ShopBossTests : TestKit
         Assert.Empty(All<AI_SnakeBoss>());
         Assert.Equal(80, Game.score);
         Assert.Contains("centipede_hunter_achievement", SteamHost.Achievements);
-        Assert.Empty(Errors());
     }
 
     // Job 22: buying a weapon in the arcade shop unlocks its achievement on Steam and its arcade key.
@@ -178,7 +157,6 @@ public class ShopBossTests : TestKit
         Assert.Equal("You don't have enough cash.", Dialogue);
         Assert.Equal(0, Player.idWeapon1);
         Assert.Equal(20, Game.qntCoins);
-        Assert.Empty(Errors());
     }
 
     // Rule: a rack swap is saved under the story keys only; the arcade shop's rack keeps its own weapon.
@@ -215,7 +193,6 @@ public class ShopBossTests : TestKit
         Assert.True(rack.enabledWeapon);
         Assert.Equal(4, rack.idWeapon);
         Assert.Equal(2, rack.ammoWeapon);
-        Assert.Empty(Errors());
     }
 
     // Rule: the arcade shop's exit leads to the level the last arcade level picked (nextLevelName_arcade).

@@ -4,6 +4,7 @@ using System.Linq;
 using Steamworks;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 // The engine and Steam stand-ins are static: one test at a time.
@@ -26,10 +27,14 @@ public abstract class TestKit : IDisposable
         Host.Output = line => { lock (printed) printed.Add(line); };
     }
 
-    public void Dispose()
+    public virtual void Dispose()
     {
         Host.Output = Console.WriteLine;
+        Assert.Empty(Errors());
     }
+
+    protected static PlayerController Player => PlayerController.instance;
+    protected static GameManager Game => GameManager.instance;
 
     protected static string SceneName => SceneManager.GetActiveScene().name;
 
@@ -55,5 +60,43 @@ public abstract class TestKit : IDisposable
     protected string[] Errors()
     {
         lock (printed) return printed.Where(l => l.StartsWith("[error]")).ToArray();
+    }
+
+    /// <summary>One push of the stick through a menu: down (+1) or up (-1), then the menu's cooldown.</summary>
+    protected static void Step(int down)
+    {
+        Host.SetAxis("Vertical", -down);
+        Host.Frames(1);
+        Host.SetAxis("Vertical", 0);
+        Host.Frames(8);
+    }
+
+    protected static button Highlighted() => Host.SceneObjects().Where(g => g.activeInHierarchy)
+        .Select(g => g.GetComponent<button>()).FirstOrDefault(b => b && b.GetComponent<Image>().sprite == b.onButton);
+
+    /// <summary>Moves down until the button (by English text or object name) is highlighted, then confirms.</summary>
+    protected static void Go(string name)
+    {
+        for (int i = 0; i < 15 && Highlighted()?.txtIng != name && Highlighted()?.name != name; i++) Step(1);
+        Assert.True(Highlighted()?.txtIng == name || Highlighted()?.name == name, name + " not reached");
+        Host.Press(KeyCode.Return);
+        Host.Frames(1);
+    }
+
+    /// <summary>Walks the player with the movement axes until it stands at (x, y).</summary>
+    protected static void WalkTo(float x, float y)
+    {
+        for (int i = 0; i < 600; i++)
+        {
+            Vector3 d = new Vector3(x, y, 0) - Player.transform.position;
+            if (Math.Abs(d.x) < 0.04f && Math.Abs(d.y) < 0.04f) break;
+            Host.SetAxis("Horizontal", Math.Abs(d.x) < 0.04f ? 0 : Math.Sign(d.x));
+            Host.SetAxis("Vertical", Math.Abs(d.y) < 0.04f ? 0 : Math.Sign(d.y));
+            Host.Frames(1);
+        }
+        Host.SetAxis("Horizontal", 0);
+        Host.SetAxis("Vertical", 0);
+        Host.Frames(1);
+        Assert.True(Vector2.Distance(Player.transform.position, new Vector2(x, y)) < 0.1f, "player did not reach " + x + ", " + y);
     }
 }

@@ -9,14 +9,12 @@ namespace UnityEngine
 
 	public sealed class MovieTexture : Texture
 	{
-		public bool isPlaying { get; private set; }
-		public void Play() => isPlaying = true;
+		public void Play() { }
 	}
 
 	public sealed class Sprite : Object
 	{
-		public Texture2D texture { get; private set; }
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture };
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite();
 	}
 
 	public class TextAsset : Object

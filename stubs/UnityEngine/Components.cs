@@ -61,16 +61,6 @@ namespace UnityEngine
 		public int cullingMask = -1;
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 
-		public static Camera main
-		{
-			get
-			{
-				GameObject go = GameObject.FindWithTag("MainCamera");
-				Camera c = go ? go.GetComponent<Camera>() : null;
-				return c && c.enabled ? c : null;
-			}
-		}
-
 		public Vector3 ScreenToWorldPoint(Vector3 position)
 		{
 			float k = 2 * orthographicSize / Screen.height;
