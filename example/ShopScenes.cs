@@ -22,7 +22,7 @@ public static partial class Scenes
 
         shop_controller shop = Add<shop_controller>("shop");
         shop.playerLayer = Mask("PlayerLayer");
-        shop.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(9, 4);
+        Coll<BoxCollider2D>(shop.gameObject, true, 0).size = new Vector2(9, 4);
         shop.dialogue = Panel("dialogue", shop.transform);
         UiText("txt", shop.dialogue);
         shop.txt_welcome_in = new TextAsset("Welcome! Step on an item and press E to buy it.");

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: plain 2D physics (bodies move by velocity; axis-aligned boxes and circles).
+// Stand-in for the Unity engine: plain 2D physics (bodies move by velocity and stop at solid colliders; axis-aligned boxes and circles).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -151,6 +151,36 @@ namespace UnityEngine
 					Send(a, "OnTriggerExit2D", b); Send(b, "OnTriggerExit2D", a);
 				}
 			touching = now;
+
+			// Solid contacts, the deepest first: a body is put back out along the normal and loses the velocity
+			// into it (two bodies share the way out).
+			foreach (var (a, b) in now.OrderByDescending(p => Area(p.Item1.Shape, p.Item2.Shape)))
+			{
+				Shape sa = a.Shape, sb = b.Shape;
+				if (a.isTrigger || b.isTrigger || !a.enabled || !b.enabled || !Overlap(sa, sb)) continue;
+				Vector2 n = Normal(sa, sb);
+				Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+				float depth = Depth(sa, sb, n) * (rb ? 0.5f : 1);
+				Separate(ra, n, depth);
+				if (rb) Separate(rb, -n, depth);
+			}
+		}
+
+		static float Area(Shape a, Shape b) =>
+			Mathf.Max(0, a.half.x + b.half.x - Mathf.Abs(a.center.x - b.center.x)) * Mathf.Max(0, a.half.y + b.half.y - Mathf.Abs(a.center.y - b.center.y));
+
+		// How far a must go along the normal to leave b.
+		static float Depth(Shape a, Shape b, Vector2 n)
+		{
+			Vector2 d = a.center - b.center;
+			if (a.circle && b.circle) return a.radius + b.radius - d.magnitude;
+			return n.x != 0 ? a.half.x + b.half.x - Mathf.Abs(d.x) : a.half.y + b.half.y - Mathf.Abs(d.y);
+		}
+
+		static void Separate(Rigidbody2D body, Vector2 n, float depth)
+		{
+			body.transform.position += (Vector3)(n * depth);
+			body.velocity -= n * MathF.Min(0, Vector2.Dot(body.velocity, n));
 		}
 
 		static Collision2D Hit(Collider2D self, Collider2D other)
