@@ -58,7 +58,7 @@ public static partial class Scenes
         portal.SetActive(false);
 
         Transform boss = Obj("boss").transform;
-        GameObject deadEffect = LevelPrefabs["smokeParticle"], score = LevelPrefabs["textPoint"], coin = LevelPrefabs["textCoin"];
+        GameObject deadEffect = LevelPrefabs["smokeParticle"], score = LevelPrefabs["textPoint"], coin = LevelPrefabs["coin"];
 
         // The centipede: its head starts beside the top-left waypoint, the body trails above it.
         AI_SnakeBoss ahead = null;
@@ -74,8 +74,8 @@ public static partial class Scenes
             s.life = 5;
             s.deadEffect = deadEffect;
             s.txtScore = score;
-            s.item_life = LevelPrefabs["textMedKitCollect"];
-            s.item_ammo = LevelPrefabs["textBullets"];
+            s.item_life = LevelPrefabs["medKit"];
+            s.item_ammo = LevelPrefabs["ammo"];
             s.item_coin = coin;
             s.audioHit = go.AddComponent<AudioSource>();
             s.minDropCoins = 1;

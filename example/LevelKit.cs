@@ -87,7 +87,7 @@ public static partial class Scenes
         game.fadeImage = new Texture2D();
         game.fadeColor = Color.black;
         // Started here with no run saved (as from the editor): the run a new game writes.
-        if (!PlayerPrefs.HasKey(mode == GameManager.gameMode.ARCADE ? "useTwoWeapon_arcade" : "useTwoWeapon"))
+        if (PlayerPrefs.GetString(mode == GameManager.gameMode.ARCADE ? "useTwoWeapon_arcade" : "useTwoWeapon") == "")
         {
             if (mode == GameManager.gameMode.ARCADE) game.newArcadeMode();
             else game.newgame();
@@ -114,14 +114,20 @@ public static partial class Scenes
         return player;
     }
 
-    /// <summary>Projectiles, blasts and pop-up texts.</summary>
+    /// <summary>Projectiles, blasts, pop-up texts and the pickups.</summary>
     static void Shots()
     {
         PopUp<textBasic>();
         PopUp<textPoint>();
-        PopUp<textCoin>().coin = 10;
-        PopUp<textBullets>().qntBullets = 10;
-        PopUp<textMedKitCollect>().qntLife = 2;
+        PopUp<textCoin>();
+        PopUp<textBullets>();
+        PopUp<textMedKitCollect>();
+        Says("diamondItem", "+1 DIAMOND");
+        Pickup("coin", itemCollect.itemType.coin, 10, "textCoin");
+        Pickup("ammo", itemCollect.itemType.ammo, 10, "textBullets");
+        Pickup("medKit", itemCollect.itemType.medKit, 2, "textMedKitCollect");
+        Pickup("diamond", itemCollect.itemType.diamond, 1, "diamondItem");
+        Pickup("weaponBox", itemCollect.itemType.weapon, 75, "textBullets", "powerBox").idWeapon = 0;
 
         GameObject fire = Pf("fire", "fire");
         Spr("sprite", fire.transform);
@@ -214,6 +220,19 @@ public static partial class Scenes
         mesh.AddComponent<TextMesh>();
         Expire(t, 1);
         return t.AddComponent<T>();
+    }
+
+    /// <summary>A pickup of qnt (itemCollect) that shows the pop-up prefab when taken.</summary>
+    static itemCollect Pickup(string name, itemCollect.itemType type, int qnt, string popUp, string tag = "PowerUp")
+    {
+        GameObject go = Pf(name, tag);
+        itemCollect item = go.AddComponent<itemCollect>();
+        item.type = type;
+        item.qnt = qnt;
+        item.txtEffect = LevelPrefabs[popUp];
+        Coll<CircleCollider2D>(go, true, 0.1f);
+        Spr("sprite", go.transform);
+        return item;
     }
 
     class GunParts { public Transform shooter, weapon; public SpriteRenderer sprite, outline; public AudioSource shot, empty; }
@@ -362,6 +381,8 @@ public static partial class Scenes
     /// <summary>Pause, options, game over with the leaderboard, and the quit prompt.</summary>
     static void Menus()
     {
+        // The options panel first, as in the main menu: it reads the stored volumes before UIController hides it.
+        RectTransform options = (RectTransform)OptionsPanel(levelCanvas).transform;
         UIController menu = Add<UIController>("UIController", levelCanvas);
         menu.gameObject.AddComponent<AudioSource>();
         menu.type = UIController.menuType.IN_GAME_MENU;
@@ -373,7 +394,7 @@ public static partial class Scenes
         Btn(menu.pausedMenu, button.buttonType.SETTINGS, 2, "OPTIONS", "OPCOES");
         Btn(menu.pausedMenu, button.buttonType.MAIN_MENU, 3, "MAIN MENU", "MENU PRINCIPAL", true);
 
-        menu.settingMenu = (RectTransform)OptionsPanel(levelCanvas).transform;
+        menu.settingMenu = options;
         AudioConfig();
 
         menu.gameOverMenu = Panel("gameOverMenu", levelCanvas, false);

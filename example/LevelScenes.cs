@@ -43,9 +43,9 @@ public static partial class Scenes
         gen.wallBordes = Pf("wallBorder");
         gen.wallBordes.AddComponent<SpriteRenderer>();
 
-        Says("diamondItem", "+1 DIAMOND");
         Says("keyItem", "+1 KEY");
         Says("extra_lifeItem", "+2 MAX LIFE");
+        gen.weaponBox = LevelPrefabs["weaponBox"];
         gen.yellowBox = Box(Pf("yellowBox"), TypeBoxController.colorBox.YELLOW, boxCollect.itemType.diamond, arcade);
         gen.maxYellowBoxInScene = 3;
         gen.chaceYellowBox = 0.05f;
@@ -56,12 +56,12 @@ public static partial class Scenes
         gen.decorationChances = new[] { 1, 0.3f, 0.1f };
         gen.createDecorationChance = 0.2f;
 
-        gen.enemies = new[] { Enemy("enemy", 3, 10), Enemy("bigEnemy", 6, 25) };
+        EnemyShots();
+        gen.enemies = new[] { Enemy("enemy", 3, 10, "fireShoot", 1.5f), Enemy("bigEnemy", 6, 25, "bombShoot", 2.5f) };
         gen.enemiesChance = new[] { 1, 0.3f };
         gen.spawnEnemiesChance = 0.2f;
         gen.maxEnemiesInScene = 5 + arcadeLevel;
         gen.minDistanceToSpawn = 1.5f;
-        EnemyShots();
 
         gen.traps = new[] { Knife(), Tnt() };
         gen.trapsChance = new[] { 0.05f, 0.1f };
@@ -98,8 +98,8 @@ public static partial class Scenes
         box.rpwPoint.localPosition = new Vector3(0, 0.2f, 0);
         box.radius = 0.3f;
         box.arcadeMode = arcade;
-        box.diamond = LevelPrefabs["diamondItem"];
-        box.coins = LevelPrefabs["textCoin"];
+        box.diamond = LevelPrefabs["diamond"];
+        box.coins = LevelPrefabs["coin"];
         box.minDropCoins = 2;
         box.maxDropCoins = 5;
         box.diamondChance = 0.25f;
@@ -118,7 +118,7 @@ public static partial class Scenes
         return go;
     }
 
-    /// <summary>The pickup scripts are not in the project: a drop shows its pop-up text.</summary>
+    /// <summary>The pop-up of an item that a box gives itself.</summary>
     static void Says(string name, string txt) => PopUp<textBasic>(name).txt = txt;
 
     static GameObject Crate()
@@ -127,10 +127,10 @@ public static partial class Scenes
         Objects crate = go.AddComponent<Objects>();
         crate.destroyedObject = Pf("crateBroken");
         crate.destroyedObject.AddComponent<SpriteRenderer>();
-        crate.specialItem = LevelPrefabs["diamondItem"];
-        crate.medKit = LevelPrefabs["textMedKitCollect"];
-        crate.bullets = LevelPrefabs["textBullets"];
-        crate.coin = LevelPrefabs["textCoin"];
+        crate.specialItem = LevelPrefabs["diamond"];
+        crate.medKit = LevelPrefabs["medKit"];
+        crate.bullets = LevelPrefabs["ammo"];
+        crate.coin = LevelPrefabs["coin"];
         crate.minDropCoins = 1;
         crate.maxDropCoins = 4;
         go.AddComponent<SpriteRenderer>();
@@ -160,7 +160,8 @@ public static partial class Scenes
         return go;
     }
 
-    static GameObject Enemy(string name, int life, int score)
+    /// <summary>An enemy that fires the shot at a player within 2.5 units, one every frequence seconds.</summary>
+    static GameObject Enemy(string name, int life, int score, string shot, float frequence)
     {
         GameObject go = Pf(name, "Inimigo", "Enemy");
         LifeEnemy e = go.AddComponent<LifeEnemy>();
@@ -168,18 +169,23 @@ public static partial class Scenes
         e.score = score;
         e.deadEffect = LevelPrefabs["smokeParticle"];
         e.txtScore = LevelPrefabs["textPoint"];
-        e.item_life = LevelPrefabs["textMedKitCollect"];
-        e.item_ammo = LevelPrefabs["textBullets"];
-        e.item_coin = LevelPrefabs["textCoin"];
+        e.item_life = LevelPrefabs["medKit"];
+        e.item_ammo = LevelPrefabs["ammo"];
+        e.item_coin = LevelPrefabs["coin"];
         e.minDropCoins = 1;
         e.maxDropCoins = 3;
         e.audioHit = go.AddComponent<AudioSource>();
         Coll<BoxCollider2D>(go, false, 0.3f);
         Spr("sprite", go.transform);
+        enemyWeapon gun = go.AddComponent<enemyWeapon>();
+        gun.shooter = Obj("shooter", go.transform).transform;
+        gun.shoot = LevelPrefabs[shot];
+        gun.range = 2.5f;
+        gun.frequenceShoot = frequence;
         return go;
     }
 
-    /// <summary>The enemies' shots (no script in the project fires them; kept in LevelPrefabs).</summary>
+    /// <summary>The enemies' shots, fired by their enemyWeapon.</summary>
     static void EnemyShots()
     {
         GameObject fire = Pf("fireShoot", "TiroInimigo");

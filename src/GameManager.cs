@@ -277,6 +277,7 @@ public class GameManager : MonoBehaviour
                 PlayerPrefs.SetInt("qntMunWeapon_arcade" + PlayerController.instance.idWeapon1, PlayerController.instance.qntMunWeapons[PlayerController.instance.idWeapon1]);
                 PlayerPrefs.SetInt("qntMunWeapon_arcade" + PlayerController.instance.idWeapon2, PlayerController.instance.qntMunWeapons[PlayerController.instance.idWeapon2]);
                 PlayerPrefs.SetString("useTwoWeapon_arcade", PlayerController.instance.twoWeapons.ToString());
+                arcade_LeaderboardController.UpdateScore(score);
 
                 foreach (arsenal a in _arsenal)
                 {

@@ -367,8 +367,8 @@ public class UIController : MonoBehaviour
     }
 
     /// <summary>
-    /// Back closes the innermost open panel in the order new game, achievements, input settings,
-    /// root. The settings check runs after these and can override them.
+    /// Back closes the innermost open panel in the order new game, achievements, input settings
+    /// (back to the options), root; the options close with the root, back to the main menu.
     /// </summary>
     public void backButton()
     {
@@ -399,6 +399,7 @@ public class UIController : MonoBehaviour
                 joystickSettingMenu.gameObject.SetActive(false);
                 arcadeModeMenu.gameObject.SetActive(false);
                 joySettings = false;
+                return;
             }
             else
             {

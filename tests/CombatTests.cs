@@ -52,7 +52,16 @@ public class CombatTests : TestKit
 
     static bool Shown(string prompt) => Named(prompt).activeSelf;
 
-    // Job 12: walk with the keyboard axis, face the mouse, jump (PlayerJump for 0.8 s), swap guns, hold the minimap open.
+    /// <summary>A weapon box for the gun with its rounds at Arena + (dx, 0), taken by putting the player on it.</summary>
+    static void TakeWeaponBox(int idWeapon, int qnt, float dx)
+    {
+        itemCollect box = Put("weaponBox", dx, 0).GetComponent<itemCollect>();
+        box.idWeapon = idWeapon;
+        box.qnt = qnt;
+        MoveTo(dx, 0);
+    }
+
+    // Job 12: walk with the keyboard axis, face the mouse, jump (PlayerJump for 0.8 s), swap guns, hold the minimap open, walk onto the pickups.
     [Fact]
     public void PlayerWalksAimsJumpsSwapsAndOpensTheMap()
     {
@@ -89,6 +98,20 @@ public class CombatTests : TestKit
         Host.SetKey(KeyCode.Tab, false);
         Host.Frames(1);
         Assert.False(Named("miniMap").GetComponent<Camera>().enabled);
+
+        // The rifle's box (75 rounds to the rifle in slot 2), a coin, an ammo box (10 to slot 1) and a medkit; ammo and medkits count while they lie.
+        Player.qntVida = 3;
+        Put("weaponBox", 0.8f, 0);
+        Put("coin", 1.2f, 0);
+        Put("ammo", 1.6f, 0);
+        Put("medKit", 2, 0);
+        Host.Frames(1);
+        Assert.Equal((1, 1), (Game.qntBoxBulletsInScene, Game.qntMedKitsInScene));
+        WalkTo(Arena.x + 2.2f, Arena.y);
+        Assert.Equal((95, 30, 10, 5), (Player.qntMunWeapons[0], Player.qntMunWeapons[1], Game.qntCoins, Player.qntVida));
+        Assert.Equal((0, 0), (Game.qntBoxBulletsInScene, Game.qntMedKitsInScene));
+        Assert.Equal(0, Count("weaponBox") + Count("coin") + Count("ammo") + Count("medKit"));
+        Assert.Equal("+ 2 Life", Host.SceneObjects().Single(g => g.name == "textMedKitCollect(Clone)").GetComponentInChildren<TextMesh>().text);
     }
 
     // Job 12 rule: the right stick fully tilted hands the aim to the gamepad (both sticks aim), the mouse's fire key takes it back.
@@ -138,18 +161,18 @@ public class CombatTests : TestKit
         Assert.True(Named("gameOverMenu").activeSelf);
     }
 
-    // Job 12 rule: with one gun a new gun's pickup moves the old one to slot 2, swappable after 0.1 s; a held gun's pickup adds ammo; respawn is at the checkpoint with full life.
+    // Job 12 rule: with one gun a new gun's box moves the old one to slot 2, swappable after 0.1 s; a held gun's box adds ammo; respawn is at the checkpoint with full life.
     [Fact]
     public void PickupsFillTheSecondSlotAndRespawnIsAtTheCheckpoint()
     {
         Play(twoGuns: false);
-        Player.weaponCollect(4, 5);
+        TakeWeaponBox(4, 5, 1);
         Host.Press(KeyCode.Mouse1);
         Assert.Equal((4, 0, 5), (Player.idWeapon1, Player.idWeapon2, Player.qntMunWeapons[4]));
         Host.Frames(5);
         Host.Press(KeyCode.Mouse1);
         Assert.Equal((0, 4), (Player.idWeapon1, Player.idWeapon2));
-        Player.weaponCollect(4, 3);
+        TakeWeaponBox(4, 3, -1);
         Assert.Equal((0, 8), (Player.idWeapon1, Player.qntMunWeapons[4]));
 
         Player.checkPoint(Arena + new Vector3(2, 1, 0));
@@ -193,7 +216,7 @@ public class CombatTests : TestKit
         Assert.True(rifle.weaponSprite.flipY);
     }
 
-    // Job 13 rule: the last round fires without "empty"; a dry trigger clicks "empty" and fires nothing; ammo over a gun's max (slot 1 or 2) is cut back to it.
+    // Job 13 rule: the last round fires without "empty"; a dry trigger clicks "empty" and fires nothing; ammo over a gun's max (an ammo box to slot 1, a weapon box to slot 2) is cut back to it.
     [Fact]
     public void LastRoundThenEmptyClickAndAmmoClampedToMax()
     {
@@ -208,9 +231,9 @@ public class CombatTests : TestKit
         Assert.Equal("empty", Host.SceneObjects().Single(g => g.name == "textBasic(Clone)").GetComponent<textBasic>().txt);
         Assert.True(Named("Rifle").GetComponent<Rifle>().audioEmptyToShoot.isPlaying);
 
-        Player.weaponCollect(0, 200);
-        Player.weaponCollect(1, 100);
-        Host.Frames(1);
+        Put("ammo", 1, 0).GetComponent<itemCollect>().qnt = 200;
+        MoveTo(1, 0);
+        TakeWeaponBox(1, 100, -1);
         Assert.Equal((150, 40), (Player.qntMunWeapons[0], Player.qntMunWeapons[1]));
         Assert.Equal((150, 20, 40, 8), (Player.maxBullets1, Player.lowBullets1, Player.maxBullets2, Player.lowBullets2));
     }
@@ -291,6 +314,23 @@ public class CombatTests : TestKit
         Assert.True(bouncing.transform.position.x < Arena.x + 0.6f);
         Until(() => bouncing == null, 120, "fuse blows");
         Assert.Equal(1, Count("explosion"));
+    }
+
+    // Job 15 rule: an enemy fires its shot at a player within its range, not beyond it nor while paused, and the shot costs a life.
+    [Fact]
+    public void EnemyFiresAtAPlayerInRangeNotWhilePaused()
+    {
+        Play();
+        Put("enemy", 3, 0);
+        Host.Frames(100);
+        Host.Press(KeyCode.Escape);
+        MoveTo(1, 0);
+        Host.Frames(100);
+        Assert.Equal(0, Count("fireShoot"));
+        Host.Press(KeyCode.Escape);
+        Host.Frames(1);
+        Assert.Equal(1, Count("fireShoot"));
+        Until(() => Player.qntVida == 5, 100, "the enemy's shot hits");
     }
 
     // Job 15: an enemy loses a life a bullet and at none dies once, with its score, score text and smoke; with a gun low no coins drop.

@@ -266,9 +266,9 @@ public class LevelTests : TestKit
         }
         Assert.Equal("empty", Pop("textBasic", g => g.GetComponent<textBasic>().txt = "empty"));
         Assert.Equal("+1 DIAMOND", Pop("diamondItem", g => { }));
-        Assert.Equal("+ 10 Bullets", Pop("textBullets", g => { }));
-        Assert.Equal("10+", Pop("textCoin", g => { }));
-        Assert.Equal("+ 2 Life", Pop("textMedKitCollect", g => { }));
+        Assert.Equal("+ 10 Bullets", Pop("textBullets", g => g.GetComponent<textBullets>().qntBullets = 10));
+        Assert.Equal("10+", Pop("textCoin", g => g.GetComponent<textCoin>().coin = 10));
+        Assert.Equal("+ 2 Life", Pop("textMedKitCollect", g => g.GetComponent<textMedKitCollect>().qntLife = 2));
         Assert.Equal("25+", Pop("textPoint", g => g.GetComponent<textPoint>().score = 25));
 
         Host.LoadScene("Creditos");
@@ -296,7 +296,7 @@ public class LevelTests : TestKit
         return Enumerable.Range(0, 10).Select(i => (p.txt_rank[i].text, p.txt_name[i].text, p.txt_name[i].color == Color.yellow)).ToArray();
     }
 
-    // Rule (job 11): a save uploads keep-best; the rows are the window around the player, cut at either end of the board.
+    // Rule (job 11): a save uploads keep-best (story and arcade); the rows are the window around the player, cut at either end of the board.
     [Fact]
     public void LeaderboardKeepsBestAndWindowsAtTheEnds()
     {
@@ -325,6 +325,14 @@ public class LevelTests : TestKit
         Assert.Equal(("1", "Me", true), rows[0]);
         Assert.Equal(("2", "P11", false), rows[1]);
         Assert.All(rows.Skip(6), r => Assert.Equal("", r.name));
+
+        // An arcade save uploads the arcade score to the arcade board.
+        ArcadeRun();
+        Host.LoadScene("arcade_level_1");
+        Host.Frames(1);
+        Steam(() => Said("STEAM LEADERBOARDS: Found - 1 leaderboardID - 2"));
+        Game.saveDate();
+        Assert.Equal((Me, "Me", 700, 1), SteamHost.Board("_arcadeLeaderboard")[0]);
     }
 
     // Rule (job 9): arcade game over puts the run back to a new run's stock, bought weapons locked again, and leaves the story run alone.

@@ -110,7 +110,7 @@ public class MenuTests : TestKit
         Assert.True(Host.QuitRequested);
     }
 
-    // Rule: BACK and the cancel key return to the main panel.
+    // Rule: BACK and the cancel key close the innermost panel: back to the main panel, from the controller panel to the options.
     [Fact]
     public void MainMenu_BackAndCancel()
     {
@@ -123,6 +123,13 @@ public class MenuTests : TestKit
         Host.Press(KeyCode.Escape);
         Host.Frames(1);
         Assert.True(Named("mainMenu").activeSelf && !Named("playMenu").activeSelf);
+        Go("OPTIONS");
+        Go("CONTROLLER");
+        Go("BACK");
+        Assert.True(Named("options").activeSelf && !Named("joystickSettings").activeSelf && !Named("mainMenu").activeSelf);
+        Host.Press(KeyCode.Escape);
+        Host.Frames(1);
+        Assert.True(Named("mainMenu").activeSelf && !Named("options").activeSelf);
     }
 
     // Job 3: a new game without a save starts at once: the intro, then story level "1" on a key.

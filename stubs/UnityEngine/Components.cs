@@ -34,7 +34,7 @@ namespace UnityEngine
 
 	public sealed class Animator : Behaviour
 	{
-		readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+		internal readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
 		public void SetBool(string name, bool value) => bools[name] = value;
 		public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;

@@ -113,6 +113,9 @@ namespace UnityEngine
 
 		public static IEnumerable<GameObject> SceneObjects() => objects.Where(go => !go.destroyed && !go.isPrefab).ToArray();
 
+		/// <summary>The animator's bool parameters that are set (true), as its state machine would read them.</summary>
+		public static IEnumerable<string> BoolsSet(Animator animator) => animator.bools.Where(b => b.Value).Select(b => b.Key);
+
 		internal static void Register(GameObject go) { objects.Add(go); version++; }
 
 		// Life cycle.

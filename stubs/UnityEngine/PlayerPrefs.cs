@@ -20,7 +20,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { DeleteKey(key); ints[key] = value; }
 		public static void SetFloat(string key, float value) { DeleteKey(key); floats[key] = value; }
 		public static void SetString(string key, string value) { DeleteKey(key); strings[key] = value; }
-		public static bool HasKey(string key) => ints.ContainsKey(key) || floats.ContainsKey(key) || strings.ContainsKey(key);
 
 		/// <summary>Every pref as "key = value", by key, for a host to show.</summary>
 		public static IEnumerable<string> List() =>
