@@ -57,7 +57,7 @@ public static partial class Scenes
         gen.createDecorationChance = 0.2f;
 
         EnemyShots();
-        gen.enemies = new[] { Enemy("enemy", 3, 10, "fireShoot", 1.5f), Enemy("bigEnemy", 6, 25, "bombShoot", 2.5f) };
+        gen.enemies = new[] { Enemy("enemy", 3, 10, "fireShoot", 2), Enemy("bigEnemy", 6, 25, "bombShoot", 3) };
         gen.enemiesChance = new[] { 1, 0.3f };
         gen.spawnEnemiesChance = 0.2f;
         gen.maxEnemiesInScene = 5 + arcadeLevel;

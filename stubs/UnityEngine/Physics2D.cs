@@ -83,7 +83,9 @@ namespace UnityEngine
 		internal static Shape Box(Vector2 center, Vector2 size) => new Shape { center = center, half = new Vector2(Mathf.Abs(size.x), Mathf.Abs(size.y)) / 2 };
 		internal static Shape Circle(Vector2 center, float radius) => new Shape { center = center, radius = radius, half = new Vector2(radius, radius), circle = true };
 
-		static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
+		// Each contact with its kind (trigger or solid): a collider that turns solid while it overlaps starts a
+		// collision, as Unity recreates its contacts.
+		static HashSet<(Collider2D, Collider2D, bool trigger)> touching = new HashSet<(Collider2D, Collider2D, bool)>();
 		internal static void Reset() => touching.Clear();
 
 		static Collider2D[] live;
@@ -133,20 +135,20 @@ namespace UnityEngine
 			Shape[] shapes = all.Select(c => c.Shape).ToArray();
 			Rigidbody2D[] bodies = all.Select(c => c.attachedRigidbody).ToArray();
 			bool[] moving = bodies.Select(b => (bool)b).ToArray();
-			var now = new HashSet<(Collider2D, Collider2D)>();
+			var now = new HashSet<(Collider2D, Collider2D, bool trigger)>();
 			for (int i = 0; i < all.Length; i++)
 				if (moving[i])
 					for (int j = 0; j < all.Length; j++)
 						if ((!moving[j] || i < j) && Mathf.Abs(shapes[i].center.x - shapes[j].center.x) < shapes[i].half.x + shapes[j].half.x
-							&& bodies[i] != bodies[j] && Overlap(shapes[i], shapes[j])) now.Add((all[i], all[j]));
-			foreach (var (a, b) in now)
-				if (!touching.Contains((a, b)) && !touching.Contains((b, a)))
+							&& bodies[i] != bodies[j] && Overlap(shapes[i], shapes[j])) now.Add((all[i], all[j], all[i].isTrigger || all[j].isTrigger));
+			foreach (var (a, b, trigger) in now)
+				if (!touching.Contains((a, b, trigger)) && !touching.Contains((b, a, trigger)))
 				{
-					if (a.isTrigger || b.isTrigger) { Send(a, "OnTriggerEnter2D", b); Send(b, "OnTriggerEnter2D", a); }
+					if (trigger) { Send(a, "OnTriggerEnter2D", b); Send(b, "OnTriggerEnter2D", a); }
 					else { Send(a, "OnCollisionEnter2D", Hit(a, b)); Send(b, "OnCollisionEnter2D", Hit(b, a)); }
 				}
-			foreach (var (a, b) in touching)
-				if (!now.Contains((a, b)) && !now.Contains((b, a)) && (a.isTrigger || b.isTrigger))
+			foreach (var (a, b, trigger) in touching)
+				if (trigger && !now.Contains((a, b, true)) && !now.Contains((b, a, true)))
 				{
 					Send(a, "OnTriggerExit2D", b); Send(b, "OnTriggerExit2D", a);
 				}
@@ -154,7 +156,7 @@ namespace UnityEngine
 
 			// Solid contacts, the deepest first: a body is put back out along the normal and loses the velocity
 			// into it (two bodies share the way out).
-			foreach (var (a, b) in now.OrderByDescending(p => Area(p.Item1.Shape, p.Item2.Shape)))
+			foreach (var (a, b, _) in now.OrderByDescending(p => Area(p.Item1.Shape, p.Item2.Shape)))
 			{
 				Shape sa = a.Shape, sb = b.Shape;
 				if (a.isTrigger || b.isTrigger || !a.enabled || !b.enabled || !Overlap(sa, sb)) continue;
