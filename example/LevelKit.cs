@@ -127,7 +127,7 @@ public static partial class Scenes
         Pickup("ammo", itemCollect.itemType.ammo, 10, "textBullets");
         Pickup("medKit", itemCollect.itemType.medKit, 2, "textMedKitCollect");
         Pickup("diamond", itemCollect.itemType.diamond, 1, "diamondItem");
-        Pickup("weaponBox", itemCollect.itemType.weapon, 75, "textBullets", "powerBox").idWeapon = 0;
+        Pickup("weaponBox", itemCollect.itemType.weapon, 75, "textBullets", "powerBox"); // the rifle (id 0)
 
         GameObject fire = Pf("fire", "fire");
         Spr("sprite", fire.transform);

@@ -111,8 +111,9 @@ static class Program
         CameraController rig = CameraController.instance;
         if (rig) Host.Print("camera " + At(rig._camera.gameObject) + (rig.isShake ? ", shaking" : "") + (rig.colorEffect.a > 0 ? ", hit overlay " + rig.colorEffect.a : "")
             + (active.Any(g => g.name == "miniMap" && g.GetComponent<Camera>().enabled) ? ", minimap on" : ""));
-        var audio = active.Select(g => g.GetComponent<musicConfig>() ? "music " + g.GetComponent<musicConfig>()._audio.volume : g.GetComponent<soundConfig>() ? "sounds " + g.GetComponent<soundConfig>()._audio.volume : null);
-        if (audio.Any(a => a != null)) Host.Print("audio: " + string.Join(", ", audio.Where(a => a != null)));
+        var audio = active.SelectMany(g => g.GetComponents<musicConfig>()).Select(m => "music " + m._audio.volume)
+            .Concat(active.SelectMany(g => g.GetComponents<soundConfig>()).Select(s => "sounds " + s._audio.volume)).ToList();
+        if (audio.Count > 0) Host.Print("audio: " + string.Join(", ", audio));
         foreach (GameObject g in active.Where(g => g.GetComponent<Scrollbar>())) Host.Print("scrollbar " + g.GetComponent<Scrollbar>().value);
         if (SteamHost.Achievements.Count > 0) Host.Print("achievements: " + string.Join(", ", SteamHost.Achievements));
     }

@@ -316,13 +316,13 @@ public class CombatTests : TestKit
         Assert.Equal(1, Count("explosion"));
     }
 
-    // Job 15 rule: an enemy fires its shot at a player within its range, not beyond it nor while paused, and the shot costs a life.
+    // Job 14 rule: an enemy fires its shot at a player within its range, not beyond it nor while paused, and the shot costs a life.
     [Fact]
     public void EnemyFiresAtAPlayerInRangeNotWhilePaused()
     {
         Play();
         Put("enemy", 3, 0);
-        Host.Frames(100);
+        Host.Frames(120);
         Host.Press(KeyCode.Escape);
         MoveTo(1, 0);
         Host.Frames(100);
