@@ -114,7 +114,7 @@ static class Program
         var audio = active.SelectMany(g => g.GetComponents<musicConfig>()).Select(m => "music " + m._audio.volume)
             .Concat(active.SelectMany(g => g.GetComponents<soundConfig>()).Select(s => "sounds " + s._audio.volume)).ToList();
         if (audio.Count > 0) Host.Print("audio: " + string.Join(", ", audio));
-        foreach (GameObject g in active.Where(g => g.GetComponent<Scrollbar>())) Host.Print("scrollbar " + g.GetComponent<Scrollbar>().value);
+        foreach (GameObject g in active.Where(g => g.GetComponent<Scrollbar>())) Host.Print("scrollbar " + g.GetComponent<Scrollbar>().value.ToString("0.00", CultureInfo.InvariantCulture));
         if (SteamHost.Achievements.Count > 0) Host.Print("achievements: " + string.Join(", ", SteamHost.Achievements));
     }
 
