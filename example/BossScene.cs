@@ -13,6 +13,7 @@ public static partial class Scenes
     {
         Transform player = LevelBasics(GameManager.gameMode.NORMAL, true).transform;
         player.position = new Vector3(0, -6, 0);
+        Object.Instantiate(LevelPrefabs["weaponBox"], new Vector3(1, -6, 0), Quaternion.identity); // the rifle's rounds, as a level's generator gives them
 
         Transform music = Obj("music").transform;
         AudioSource calm = Add<AudioSource>("calmMusic", music);

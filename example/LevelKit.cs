@@ -141,18 +141,7 @@ public static partial class Scenes
         smoke.AddComponent<SpriteRenderer>();
         Expire(smoke, 1.5f);
 
-        GameObject blast = Pf("explosion");
-        explosion ex = blast.AddComponent<explosion>();
-        ex.playerLayer = Mask("PlayerLayer");
-        ex.enemyLayer = Mask("Enemy");
-        ex.grenadeLayer = Mask("Grenade");
-        ex.objectLayer = Mask("Object");
-        ex.SnakeBossLayer = Mask("SnakeBoss");
-        ex.tntLayer = Mask("TNT");
-        ex.fireExplosion = fire;
-        ex.explosionEffect = smoke;
-        ex.endExplosion = Blank("endExplosion");
-        Spr("sprite", blast.transform);
+        GameObject blast = Blast("explosion", 0); // the player's blasts set their radius
 
         GameObject hit = Pf("shootHit");
         hit.AddComponent<SpriteRenderer>();
@@ -210,6 +199,25 @@ public static partial class Scenes
         fs.fire = fire;
         Body<CircleCollider2D>(flame, true, 0.05f);
         flame.AddComponent<SpriteRenderer>();
+    }
+
+    /// <summary>An explosion prefab of that radius.</summary>
+    static GameObject Blast(string name, float radius)
+    {
+        GameObject blast = Pf(name);
+        explosion ex = blast.AddComponent<explosion>();
+        ex.radius = radius;
+        ex.playerLayer = Mask("PlayerLayer");
+        ex.enemyLayer = Mask("Enemy");
+        ex.grenadeLayer = Mask("Grenade");
+        ex.objectLayer = Mask("Object");
+        ex.SnakeBossLayer = Mask("SnakeBoss");
+        ex.tntLayer = Mask("TNT");
+        ex.fireExplosion = LevelPrefabs["fire"];
+        ex.explosionEffect = LevelPrefabs["smokeParticle"];
+        ex.endExplosion = Blank("endExplosion");
+        Spr("sprite", blast.transform);
+        return blast;
     }
 
     static T PopUp<T>(string name = null) where T : MonoBehaviour

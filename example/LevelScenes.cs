@@ -78,10 +78,11 @@ public static partial class Scenes
         gen.minLevel = 1;
         gen.maxLevel = 4;
 
-        Doors(arcade);
+        Doors(gen, arcade);
 
+        // On the cell above the start: the generator's first step always goes up and floors it.
         gameSoundEnabled area = Add<gameSoundEnabled>("soundArea", null, "Renderer");
-        area.transform.position = new Vector3(0, -1, 0);
+        area.transform.position = new Vector3(0, 0.5f, 0);
         Coll<BoxCollider2D>(area.gameObject, true, 0.5f);
         area.playerLayer = Mask("PlayerLayer");
         area.audioForPlay = Add<AudioSource>("ambience", music);
@@ -201,7 +202,7 @@ public static partial class Scenes
         Body<CircleCollider2D>(bomb, true, 0.05f);
         b.rb = bomb.GetComponent<Rigidbody2D>();
         b.fire = LevelPrefabs["fire"];
-        b.explosion = LevelPrefabs["explosion"];
+        b.explosion = Blast("bombExplosion", 0.5f); // its own: bombShoot sets no radius on its blast
         b.shooter = new Transform[4];
         for (int i = 0; i < 4; i++) (b.shooter[i] = Obj("shooter" + i, bomb.transform).transform).localRotation = Quaternion.Euler(0, 0, 90 * i);
         b.velMov = 1;
@@ -235,13 +236,16 @@ public static partial class Scenes
         return go;
     }
 
-    /// <summary>Beside the start: a key box and its key door, a closing door, a button and its door.</summary>
-    static void Doors(bool arcade)
+    /// <summary>Beside the start, on floor laid before generation as the generator lays its tiles: a key box and
+    /// its key door 2 units on, a closing door, a button and its door.</summary>
+    static void Doors(LevelGenerator gen, bool arcade)
     {
+        for (int i = -5; i <= 6; i++) Floor(gen, i * 0.5f, 0.5f);
+        for (int i = 2; i <= 4; i++) Floor(gen, 0, i * 0.5f);
         GameObject keyBox = Box(Obj("keyBox"), TypeBoxController.colorBox.BLUE, boxCollect.itemType.key, arcade);
         keyBox.transform.position = new Vector3(0.5f, 0.5f, 0);
 
-        doorController key = Door<doorController>("keyDoor", 1.5f, 0.5f);
+        doorController key = Door<doorController>("keyDoor", 2.5f, 0.5f);
         key.anim = key.gameObject.AddComponent<Animator>();
         key.playerLayer = Mask("PlayerLayer");
         key.radius = 0.4f;
@@ -262,6 +266,13 @@ public static partial class Scenes
             myAnim = press.gameObject.AddComponent<Animator>(), myAudio = press.gameObject.AddComponent<AudioSource>()
         };
         door._button = new buttonDoor();
+    }
+
+    /// <summary>A floor tile as the generator lays one: the tile, and its cell in createdTiles.</summary>
+    static void Floor(LevelGenerator gen, float x, float y)
+    {
+        Object.Instantiate(gen.tiles[0], new Vector3(x, y, 0), Quaternion.identity);
+        gen.createdTiles.Add(new Vector3(x, y, 0));
     }
 
     static T Door<T>(string name, float x, float y) where T : MonoBehaviour

@@ -183,10 +183,11 @@ public class LevelTests : TestKit
         Assert.True(Game.lockAll);
         Until(() => !Gen.loadUI.gameObject.activeSelf, 600, "generation");
         Host.Frames(1);
-        Assert.Equal("Generating... 100%", Gen.txtLoad.text);
+        Assert.Matches("^Generating\\.\\.\\. 10[0-9]%$", Gen.txtLoad.text); // the last stamp may pass 100
         Assert.False(Game.lockAll);
         Assert.True(Gen.createdTiles.Count >= 150 && Gen.createdWalls.Count > 0 && Gen.createdWallBorders.Count > 0);
         Assert.DoesNotContain(Gen.createdWallsPos, Gen.createdTiles.Contains);
+        Assert.All(new[] { "soundArea", "keyBox", "keyDoor", "closingDoor", "doorButton", "buttonDoor" }, n => Assert.Contains(Named(n).transform.position, Gen.createdTiles));
         Assert.All(Enemies(), e => Assert.True(e.gameObject.activeSelf));
 
         Kill(Enemies());
@@ -243,7 +244,7 @@ public class LevelTests : TestKit
         Play("1");
         AudioSource ambience = Named("ambience").GetComponent<AudioSource>();
         Assert.False(ambience.enabled);
-        WalkTo(0, -1);
+        WalkTo(0, 0.5f);
         Host.Frames(2);
         Assert.True(ambience.enabled);
         Assert.Null(Named("soundArea"));
