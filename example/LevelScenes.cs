@@ -271,8 +271,7 @@ public static partial class Scenes
     /// <summary>A floor tile as the generator lays one: the tile, and its cell in createdTiles.</summary>
     static void Floor(LevelGenerator gen, float x, float y)
     {
-        Object.Instantiate(gen.tiles[0], new Vector3(x, y, 0), Quaternion.identity);
-        gen.createdTiles.Add(new Vector3(x, y, 0));
+        gen.createdTiles.Add(Object.Instantiate(gen.tiles[0], new Vector3(x, y, 0), Quaternion.identity).transform.position);
     }
 
     static T Door<T>(string name, float x, float y) where T : MonoBehaviour
