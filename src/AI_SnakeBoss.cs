@@ -61,9 +61,7 @@ public class AI_SnakeBoss : MonoBehaviour
 		// Every segment counts itself on the controller, and the exit portal opens when the count
 		// drops back to zero.
 		SnakeBossController.instance.qntSnake += 1;
-		// The int Range excludes its upper bound, so the last waypoint is never chosen here or in
-		// the other picks below.
-		destiny = waypoints [Random.Range(0,waypoints.Length-1)].transform;
+		destiny = waypoints [Random.Range(0,waypoints.Length)].transform;
 
 		// Because the loops below use <=, minDropCoins 2 and maxDropCoins 5 drop 3 to 5 coins.
 		dropCoinsCount = Random.Range (minDropCoins, maxDropCoins);
@@ -127,8 +125,10 @@ public class AI_SnakeBoss : MonoBehaviour
 				rb.position = Vector2.MoveTowards (transform.position,jointPoint.position, velMov * Time.deltaTime);
 			}
 
-			// spawnItem destroys this object, so the death handling runs only once.
+			// spawnItem's Destroy takes effect at the end of the frame, and several physics steps
+			// can run before it, so the script turns itself off to run the death handling once.
 			if (life <= 0) {
+				enabled = false;
 				spawnItem ();
 				SnakeBossController.instance.qntSnake -= 1;
 				Instantiate (deadEffect, transform.position, transform.rotation);
@@ -159,7 +159,7 @@ public class AI_SnakeBoss : MonoBehaviour
 		if (boss && Random.value > 0.1f) {
 			destiny = _player;
 		} else if(boss){
-			destiny = waypoints[Random.Range(0,waypoints.Length-1)].transform;
+			destiny = waypoints[Random.Range(0,waypoints.Length)].transform;
 		}
 	}
 
@@ -191,7 +191,7 @@ public class AI_SnakeBoss : MonoBehaviour
 	void setNewDestiny()
 	{
 		if (Random.value <= 0.15f) {
-			destiny = waypoints [Random.Range (0, waypoints.Length - 1)].transform;
+			destiny = waypoints [Random.Range (0, waypoints.Length)].transform;
 		} else {
 			destiny = _player;
 			// Every switch to the player starts a 5 to 14 second timer that sends the head back to
@@ -204,7 +204,7 @@ public class AI_SnakeBoss : MonoBehaviour
 	{
 		int seconds = Random.Range (5, 15);
 		yield return new WaitForSeconds(seconds);
-		destiny = waypoints [Random.Range (0, waypoints.Length - 1)].transform;
+		destiny = waypoints [Random.Range (0, waypoints.Length)].transform;
 	}
 
 	IEnumerator getNewTarget()

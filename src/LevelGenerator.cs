@@ -134,7 +134,6 @@ public class LevelGenerator : MonoBehaviour {
 	// Use this for initialization
 	void Start ()
 	{
-		StartCoroutine (levelGenerator ()); //iniciando a geração do nivel
 		fixedTileAmount = tileAmount;
 		loadUI.gameObject.SetActive (true);
 		tileChance [0] = 1;
@@ -151,6 +150,9 @@ public class LevelGenerator : MonoBehaviour {
 				enemiesChance[i] = Random.value;
 			}
 		}
+
+		// Started last: its first step runs at once and reads the budget and chances set above.
+		StartCoroutine (levelGenerator ()); //iniciando a geração do nivel
 	}
 
 	// Update is called once per frame
@@ -194,8 +196,10 @@ public class LevelGenerator : MonoBehaviour {
 			if (!portalInScene && !dontSpawnDoor)
 			{
 			// A portal goes on the first tile at least two tiles from the origin whose four
-			// neighbours are all floor, so it never sits against a wall. It is created hidden and
-			// only shown once every enemy is gone.
+			// neighbours are all floor, so it does not sit against a wall; a level with no such tile
+			// gets it on the last tile that far out. It is created hidden and only shown once every
+			// enemy is gone.
+			Vector3 lastTile = createdTiles.FindLast (tile => Vector2.Distance (Vector3.zero, tile) >= tileSize * 2);
 			foreach (Vector3 item in createdTiles)
 			{
 				float distance = Vector2.Distance (new Vector3 (0, 0, 0), item);
@@ -207,7 +211,7 @@ public class LevelGenerator : MonoBehaviour {
 					Vector3 rightTile = new Vector3 (item.x + tileSize, item.y);
 					Vector3 topTile = new Vector3 (item.x, item.y + tileSize);
 
-					if (createdTiles.Contains (item) && createdTiles.Contains (bottomTile) && createdTiles.Contains (leftTile) && createdTiles.Contains (rightTile) && createdTiles.Contains (topTile))
+					if (createdTiles.Contains (item) && createdTiles.Contains (bottomTile) && createdTiles.Contains (leftTile) && createdTiles.Contains (rightTile) && createdTiles.Contains (topTile) || item == lastTile)
 					{
 						GameObject newPortal = Instantiate (portal, item, transform.rotation) as GameObject;
 						createdPortal = newPortal.transform;

@@ -37,7 +37,7 @@ public class SnakeIABoss : MonoBehaviour
 		anim = GetComponentInChildren<Animator> ();
 		sprite = GetComponentInChildren<SpriteRenderer> ();
 		SnakeBossController.instance.qntSnake += 1;
-		destiny = waypoints [Random.Range(0,waypoints.Length-1)].transform;
+		destiny = waypoints [Random.Range(0,waypoints.Length)].transform;
 	}
 
 	void FixedUpdate()
@@ -64,8 +64,8 @@ public class SnakeIABoss : MonoBehaviour
 
 			float dist;
 			dist = Vector2.Distance (transform.position, NextWaypoint.transform.position);
-			// A 0.01 threshold is tight, so a step larger than that can skip past the waypoint.
-			if (dist <= 0.01f) {
+			// The threshold is the burst's step, so a step that passes the waypoint still reaches it.
+			if (dist <= (SnakeBossController.instance.velMov+5) * Time.deltaTime) {
 				NextWaypoint = NextWaypoint.nextPoint.GetComponent<waypointsController> ();
 			}
 
@@ -95,7 +95,10 @@ public class SnakeIABoss : MonoBehaviour
 			}
 		}
 
+		// Destroy takes effect at the end of the frame, after any further physics steps, so the
+		// script turns itself off to run the death branch once.
 		if (life <= 0) {
+			enabled = false;
 			Instantiate (deadEffect, transform.position, transform.rotation);
 			var score = Instantiate (textScore, transform.position, transform.rotation);
 			score.GetComponent<textPoint> ().score = 10;

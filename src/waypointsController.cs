@@ -28,6 +28,10 @@ public class waypointsController : MonoBehaviour
 	void Update()
 	{
 		if (bossDestiny) {
+			// Options added in the editor after Start need their own slots.
+			if (distances.Length != waypointOption.Length) {
+				distances = new float[waypointOption.Length];
+			}
 			for (int i = 0; i < waypointOption.Length; i++) {
 				distances[i] = Vector2.Distance(bossDestiny.position, waypointOption [i].position);
 				// Only a strictly closer option wins, and minDist only resets a second later, so

@@ -386,6 +386,21 @@ public class LevelTests : TestKit
         Assert.True(Vector2.Distance(right, toPortal.normalized) < 0.01f);
     }
 
+    // Rule (job 16): a level with no tile whose four neighbours are floor still gets its portal, on its last tile two tiles out.
+    [Fact]
+    public void PortalWithoutAnOpenTile()
+    {
+        StoryRun(0, 0);
+        Host.LoadScene("1");
+        Gen.brushSizes = new[] { 0 };
+        Gen.brushChances = new[] { 1f };
+        Gen.maxGeneratorPerScene = 0;
+        Gen.tileAmount = 10;
+        Until(() => !Gen.loadUI.gameObject.activeSelf, 600, "generation");
+        Kill(Enemies());
+        Assert.True(Portal.activeSelf);
+    }
+
     // Rule (job 8): the pause key steps back one level: options to pause, quit prompt to pause, pause to play.
     [Fact]
     public void PauseKeyStepsBackOneLevel()

@@ -116,6 +116,45 @@ public class ShopBossTests : TestKit
         Assert.Contains("centipede_hunter_achievement", SteamHost.Achievements);
     }
 
+    // Rule: a dead segment's death runs once, though physics steps again before the frame ends and destroys it.
+    [Fact]
+    public void SegmentDiesOnceInAFrameOfTwoPhysicsSteps()
+    {
+        Run(false, 0, 0, 6, 6, 0, 0);
+        Enter("2");
+        WakeBoss();
+        Until(() => !Game.lockAll, 110, "the 2 s look at the boss");
+        int count = SnakeBossController.instance.qntSnake;
+        foreach (MonoBehaviour segment in new MonoBehaviour[] { All<AI_SnakeBoss>()[4], All<SnakeIABoss>()[2] })
+        {
+            segment.GetType().GetField("life").SetValue(segment, segment is AI_SnakeBoss ? 0 : (object)0f);
+            var step = segment.GetType().GetMethod("FixedUpdate", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            for (int i = 0; i < 2; i++) if (segment.enabled) step.Invoke(segment, null); // as the engine steps it
+        }
+        Assert.Equal(count - 2, SnakeBossController.instance.qntSnake);
+        Assert.Equal(20, Game.score);
+        Assert.Equal(1.25f, SnakeBossController.instance.velMov, 3);
+    }
+
+    // Rule: the snake's head, faster than its waypoint threshold, still passes from waypoint to waypoint.
+    [Fact]
+    public void FastSnakeHeadKeepsItsRoute()
+    {
+        Run(false, 0, 0, 6, 6, 0, 0);
+        Enter("2");
+        WakeBoss();
+        SnakeBossController.instance.velMov = 2.2f;
+        SnakeIABoss head = All<SnakeIABoss>()[0];
+        int reached = 0;
+        waypointsController last = head.NextWaypoint;
+        for (int i = 0; i < 400; i++)
+        {
+            Host.Frames(1);
+            if (head.NextWaypoint != last) { reached++; last = head.NextWaypoint; }
+        }
+        Assert.True(reached >= 4, "waypoints reached: " + reached);
+    }
+
     // Job 22: buying a weapon in the arcade shop unlocks its achievement on Steam and its arcade key.
     [Fact]
     public void WeaponPurchaseReachesSteam()
