@@ -81,8 +81,11 @@ public class Grenade : MonoBehaviour
         float elapsedTime = 0f;
         int index = 0;
 
-        // When paused at fuse end the loop is skipped, elapsedTime stays 0, and the grenade never
-        // explodes on its own.
+        // A pause at the fuse's end holds the flashing until play resumes.
+        while (GameManager.instance.paused)
+        {
+            yield return null;
+        }
         if (!GameManager.instance.paused)
         {
             while (elapsedTime < time)

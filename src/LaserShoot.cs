@@ -36,14 +36,15 @@ public class LaserShoot : MonoBehaviour
     {
         RaycastHit2D ray = Physics2D.Raycast(transform.position, transform.right, Mathf.Infinity, colliderLayer);
 
+        // With nothing hit, the beam runs on along the shot into open space.
+        Vector2 end = ray ? ray.point : (Vector2)(transform.position + transform.right * 100);
         laser.SetPosition(0, transform.position);
-        // With nothing hit, ray.point is zero and the beam ends at the world origin.
-        laser.SetPosition(1, ray.point);
+        laser.SetPosition(1, end);
 
         laserLight.SetPosition(0, transform.position);
-        laserLight.SetPosition(1, ray.point);
+        laserLight.SetPosition(1, end);
 
-        hitLaserLight.transform.position = new Vector3(ray.point.x, ray.point.y, -0.1f);
+        hitLaserLight.transform.position = new Vector3(end.x, end.y, -0.1f);
 
 
         // Width and lights fade exponentially, so the range only approaches 0; the 5 s coroutine

@@ -29,6 +29,8 @@ public class Rifle : MonoBehaviour {
     private float timeShoot;
 
     private bool loaded;
+    // The trigger axis as it stood last frame, so a held trigger clicks "empty" once.
+    private bool triggerHeld;
     [HideInInspector]
     public int qntShoot;
 
@@ -87,7 +89,7 @@ public class Rifle : MonoBehaviour {
 
 
             //acabou munição
-            if (Input.GetKeyDown(_player.kb_shoot) || Input.GetKeyDown(_player.js_shoot) || Input.GetAxis(_player.js_axisShoot) >= 1) {
+            if (Input.GetKeyDown(_player.kb_shoot) || Input.GetKeyDown(_player.js_shoot) || (Input.GetAxis(_player.js_axisShoot) >= 1 && !triggerHeld)) {
                 // This needs no loaded check, so a dry trigger gives feedback even during the
                 // reload wait.
                 if (qntShoot <= 0 && myId == _player.idWeapon1) {
@@ -96,6 +98,7 @@ public class Rifle : MonoBehaviour {
                     txt.GetComponent<textBasic>().txt = "empty";
                 }
             }
+            triggerHeld = Input.GetAxis(_player.js_axisShoot) >= 1;
 
             // The clamp runs after firing and uses the snapshot. Pickups that push the count above
             // maxBullets are cut back on the next frame this gun updates.
@@ -154,7 +157,8 @@ public class Rifle : MonoBehaviour {
             RaycastHit2D hit = Physics2D.Raycast(laserPoint.position, laserPoint.right, Mathf.Infinity, colliderLayer);
 
             laser.SetPosition(0, laserPoint.position);
-            laser.SetPosition(1, hit.point);
+            // With nothing hit, the line runs on along the aim into open space.
+            laser.SetPosition(1, hit ? hit.point : (Vector2)(laserPoint.position + laserPoint.right * 100));
 
             // The impact light is shown only when the ray actually hit something on colliderLayer.
             if (hit.collider != null) {

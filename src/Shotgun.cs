@@ -57,6 +57,9 @@ public class Shotgun : MonoBehaviour {
     private PlayerController _player;
     private GameManager _game;
     private bool loaded = true;
+    // The trigger axis as it stood last frame: a held trigger clicks "empty" once, and a
+    // semi-auto shot ends when it drops.
+    private bool triggerHeld;
 
     void Start() {
         loaded = true;
@@ -92,9 +95,9 @@ public class Shotgun : MonoBehaviour {
                     }
 
 
-                    // Releasing the input ends the shot and starts the reload wait. An axis still
-                    // at 1 is treated the same as a release here.
-                    if ((Input.GetKeyUp(_player.kb_shoot) && shooting) || (Input.GetKeyUp(_player.js_shoot) && shooting) || (Input.GetAxis(_player.js_axisShoot) >= 1 && shooting)) {
+                    // Releasing the input ends the shot and starts the reload wait; for the trigger
+                    // axis that is the frame it drops from 1.
+                    if ((Input.GetKeyUp(_player.kb_shoot) && shooting) || (Input.GetKeyUp(_player.js_shoot) && shooting) || (triggerHeld && Input.GetAxis(_player.js_axisShoot) < 1 && shooting)) {
                         loaded = false;
                         shooting = false;
                     }
@@ -125,7 +128,7 @@ public class Shotgun : MonoBehaviour {
 
 
             //acabou munição
-            if (Input.GetKeyDown(_player.kb_shoot) || Input.GetKeyDown(_player.js_shoot) || Input.GetAxis(_player.js_axisShoot) >= 1) {
+            if (Input.GetKeyDown(_player.kb_shoot) || Input.GetKeyDown(_player.js_shoot) || (Input.GetAxis(_player.js_axisShoot) >= 1 && !triggerHeld)) {
                 // This uses the snapshot from the top of the frame, so a shot that just spent the
                 // last round does not also report "empty".
                 if (qntShoot <= 0 && myId == _player.idWeapon1) {
@@ -134,6 +137,7 @@ public class Shotgun : MonoBehaviour {
                     txt.GetComponent<textBasic>().txt = "empty";
                 }
             }
+            triggerHeld = Input.GetAxis(_player.js_axisShoot) >= 1;
 
 
 

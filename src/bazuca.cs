@@ -31,6 +31,8 @@ public class bazuca : MonoBehaviour {
     private float timeShoot;
 
     private bool loaded;
+    // The trigger axis as it stood last frame, so a held trigger clicks "empty" once.
+    private bool triggerHeld;
 
     //bloqueando arma
     [Header("bloqueando arma")]
@@ -81,13 +83,14 @@ public class bazuca : MonoBehaviour {
 
 
             //acabou munição
-            if (Input.GetKeyDown(_player.kb_shoot) || Input.GetKeyDown(_player.js_shoot) || Input.GetAxis(_player.js_axisShoot) >= 1) {
+            if (Input.GetKeyDown(_player.kb_shoot) || Input.GetKeyDown(_player.js_shoot) || (Input.GetAxis(_player.js_axisShoot) >= 1 && !triggerHeld)) {
                 if (qntShoot <= 0 && myId == _player.idWeapon1) {
                     audioEmptyToShoot.Play();
                     GameObject txt = Instantiate(txtEmpty, transform.position, Quaternion.identity);
                     txt.GetComponent<textBasic>().txt = "empty";
                 }
             }
+            triggerHeld = Input.GetAxis(_player.js_axisShoot) >= 1;
 
             // Clamps any excess ammo back to maxBullets, using the pre-shot snapshot.
             if (qntShoot > maxBullets) {

@@ -35,6 +35,8 @@ public class bombGun : MonoBehaviour {
     private float timeShoot;
 
     private bool loaded;
+    // The trigger axis as it stood last frame, so a held trigger clicks "empty" once.
+    private bool triggerHeld;
 
     //bloqueando arma
     [Header("bloqueando arma")]
@@ -86,7 +88,7 @@ public class bombGun : MonoBehaviour {
             }
 
             //acabou munição
-            if (Input.GetKeyDown(_player.kb_shoot) || Input.GetKeyDown(_player.js_shoot) || Input.GetAxis(_player.js_axisShoot) >= 1) {
+            if (Input.GetKeyDown(_player.kb_shoot) || Input.GetKeyDown(_player.js_shoot) || (Input.GetAxis(_player.js_axisShoot) >= 1 && !triggerHeld)) {
                 // Runs regardless of loaded, so pressing with no ammo always gives a sound and a
                 // text.
                 if (qntShoot <= 0 && myId == _player.idWeapon1) {
@@ -95,6 +97,7 @@ public class bombGun : MonoBehaviour {
                     txt.GetComponent<textBasic>().txt = "empty";
                 }
             }
+            triggerHeld = Input.GetAxis(_player.js_axisShoot) >= 1;
 
             // Clamps the count back to maxBullets.
             if (qntShoot > maxBullets) {

@@ -27,13 +27,12 @@ public class bombShoot : MonoBehaviour
 	}
 	void autoDestroy()
 	{
-		// The bomb is destroyed inside the first pass, so with an empty shooter array it never
-		// explodes or goes away.
+		// One blast at the bomb, and fire at each shooter point.
+		Instantiate (explosion, transform.position, transform.rotation);
 		for (int i = 0; i < shooter.Length; i++) {
-			Instantiate (explosion, transform.position, transform.rotation);
 			Instantiate (fire, shooter[i].position, shooter[i].rotation);	
-			Destroy (gameObject);
 		}
+		Destroy (gameObject);
 	}
 	void OnTriggerEnter2D(Collider2D collider)
 	{
@@ -43,7 +42,7 @@ public class bombShoot : MonoBehaviour
 		}
 		// Other enemies, traps, pickups, fire and enemy shots let the bomb pass; anything else
 		// sets it off.
-		if (collider.tag != "Inimigo" && collider.tag != "Traps" && collider.tag != "Renderer" && collider.tag != "PowerUp" && collider.tag != "powerBox" && collider.tag != "fire" && collider.tag != "TiroInimigo") {
+		else if (collider.tag != "Inimigo" && collider.tag != "Traps" && collider.tag != "Renderer" && collider.tag != "PowerUp" && collider.tag != "powerBox" && collider.tag != "fire" && collider.tag != "TiroInimigo") {
 			autoDestroy ();
 		}
 	}

@@ -65,28 +65,23 @@ public class explosion : MonoBehaviour {
 				PlayerController.instance.hit(4, true);
 			}
 			//Verificar se tocou na granada
-			Collider2D _grenade = Physics2D.OverlapCircle(transform.position, radius, grenadeLayer);
-			if(_grenade != null){
+			foreach(Collider2D _grenade in Physics2D.OverlapCircleAll(transform.position, radius, grenadeLayer)){
 				_grenade.gameObject.GetComponent<Grenade>().startExplosion(true);
 			}
 			//Verificar se tocou em alguma estrutura destrutivel
-			Collider2D _object = Physics2D.OverlapCircle(transform.position, radius, objectLayer);
-			if(_object != null){
+			foreach(Collider2D _object in Physics2D.OverlapCircleAll(transform.position, radius, objectLayer)){
 				_object.gameObject.GetComponent<Objects>().destroyItem();
 			}
 			//Verificar se tocou em inimigos
-			Collider2D _enemy = Physics2D.OverlapCircle(transform.position, radius, enemyLayer);
-			if(_enemy != null){
+			foreach(Collider2D _enemy in Physics2D.OverlapCircleAll(transform.position, radius, enemyLayer)){
 				_enemy.gameObject.GetComponent<LifeEnemy>().setHit(true, 10);
 			}
 			//Verificar se tocou em algum pedaço da cobra do boss
-			Collider2D _snakeBox = Physics2D.OverlapCircle(transform.position, radius, SnakeBossLayer);
-			if(_snakeBox != null){
+			foreach(Collider2D _snakeBox in Physics2D.OverlapCircleAll(transform.position, radius, SnakeBossLayer)){
 				_snakeBox.gameObject.GetComponent<AI_SnakeBoss>().setHit(10);
 			}
 			//Verificar se tocou em algum painel TNT
-			Collider2D _TNT = Physics2D.OverlapCircle(transform.position, radius, tntLayer);
-			if(_TNT != null){
+			foreach(Collider2D _TNT in Physics2D.OverlapCircleAll(transform.position, radius, tntLayer)){
 				_TNT.gameObject.GetComponent<TNT>().explode();
 			}
 		}

@@ -43,7 +43,7 @@ public class fireShoot : MonoBehaviour
 		}
 		// Player shots are also ignored here, so the two kinds of projectile pass through each
 		// other.
-		if (collider.tag != "Inimigo" && collider.tag != "Traps" && collider.tag != "Renderer" && collider.tag != "TiroInimigo" && collider.tag != "PowerUp" && collider.tag != "powerBox" && collider.tag != "fire" && collider.tag != "TiroPlayer") {
+		else if (collider.tag != "Inimigo" && collider.tag != "Traps" && collider.tag != "Renderer" && collider.tag != "TiroInimigo" && collider.tag != "PowerUp" && collider.tag != "powerBox" && collider.tag != "fire" && collider.tag != "TiroPlayer") {
 			Instantiate (fire, transform.position, transform.rotation);
 			Destroy (gameObject);
 		}

@@ -47,7 +47,7 @@ public class knifeRotateController : MonoBehaviour
     {
         if(collider.CompareTag("Player"))
         {
-            PlayerController.instance.hit(4, true);
+            PlayerController.instance.hit(hitDamage, true);
             Invoke("otherTarget", 0);
         }
         if (collider.CompareTag("Inimigo"))

@@ -33,6 +33,8 @@ public class simpleShotgun : MonoBehaviour {
     private float timeShoot;
 
     private bool loaded;
+    // The trigger axis as it stood last frame, so a held trigger clicks "empty" once.
+    private bool triggerHeld;
 
     //bloqueando arma
     [Header("bloqueando arma")]
@@ -75,7 +77,7 @@ public class simpleShotgun : MonoBehaviour {
             }
 
             //acabou munição
-            if (Input.GetKeyDown(_player.kb_shoot) || Input.GetKeyDown(_player.js_shoot) || Input.GetAxis(_player.js_axisShoot) >= 1) {
+            if (Input.GetKeyDown(_player.kb_shoot) || Input.GetKeyDown(_player.js_shoot) || (Input.GetAxis(_player.js_axisShoot) >= 1 && !triggerHeld)) {
                 // Empty feedback plays on every press at zero ammo, even during the reload wait.
                 if (qntShoot <= 0 && myId == _player.idWeapon1) {
                     audioEmptyToShoot.Play();
@@ -83,6 +85,7 @@ public class simpleShotgun : MonoBehaviour {
                     txt.GetComponent<textBasic>().txt = "empty";
                 }
             }
+            triggerHeld = Input.GetAxis(_player.js_axisShoot) >= 1;
 
             // Caps over-full ammo at maxBullets on a later frame.
             if (qntShoot > maxBullets) {

@@ -262,6 +262,46 @@ public class CombatTests : TestKit
         Assert.Equal(28, Player.qntMunWeapons[1]);
     }
 
+    // Job 13 rule: a trigger held fully down fires the SEMIAUTO shotgun once, and clicks "empty" once on each dry gun.
+    [Fact]
+    public void HeldTriggerFiresSemiAutoOnceAndClicksEmptyOnce()
+    {
+        Play(gun1: 1, ammo: 30);
+        Mouse(3, 0);
+        Host.SetAxis("3js axis", 1);
+        Host.Frames(60);
+        Host.SetAxis("3js axis", 0);
+        Host.Frames(1);
+        Assert.Equal(29, Player.qntMunWeapons[1]);
+        for (int id = 0; id < Scenes.GunNames.Length; id++)
+        {
+            Player.idWeapon1 = id;
+            Player.qntMunWeapons[id] = 0;
+            Host.Frames(40);
+            GameObject[] before = Host.SceneObjects().ToArray();
+            Host.SetAxis("3js axis", 1);
+            Host.Frames(10);
+            Host.SetAxis("3js axis", 0);
+            Host.Frames(1);
+            int clicks = Host.SceneObjects().Count(g => g.name == "textBasic(Clone)" && !before.Contains(g));
+            Assert.True(clicks == 1, Scenes.GunNames[id] + ": " + clicks);
+        }
+    }
+
+    // Job 14 rule: an enemy's fire shot or bomb that hits the player leaves its fire once.
+    [Fact]
+    public void EnemyShotsOnThePlayerLeaveTheirFireOnce()
+    {
+        Play();
+        Put("fireShoot", 0.5f, 0, 180);
+        Until(() => Count("fireShoot") == 0, 40, "the fire shot hits");
+        Assert.Equal(1, Count("fire"));
+        Host.Frames(100);
+        Put("bombShoot", 0.5f, 0, 180);
+        Until(() => Count("bombShoot") == 0, 40, "the bomb hits");
+        Assert.Equal(4, Count("fire"));
+    }
+
     // Job 14: a missile flies straight into a wall and blows up; the blast leaves fire and smoke, then all of it goes.
     [Fact]
     public void MissileBlowsUpOnAWallLeavingFireAndSmoke()
@@ -280,7 +320,7 @@ public class CombatTests : TestKit
         Assert.Equal(6, Player.qntVida);
     }
 
-    // Job 14 rule: a blast hurts what lies within its radius on its layers (player once, enemy, crate, TNT, grenade set off), not an enemy beyond it.
+    // Job 14 rule: a blast hurts what lies within its radius on its layers (player once, every enemy, crate, TNT, grenade set off), not an enemy beyond it.
     [Fact]
     public void BlastHitsItsLayersWithinItsRadius()
     {
@@ -297,6 +337,12 @@ public class CombatTests : TestKit
         Assert.Equal((0, 1), (Count("crate"), Count("crateBroken")));
         Assert.Equal((0, 0, 3), (Count("TNT"), Count("Grenade"), Count("explosion")));
         Assert.Equal(6, far.GetComponent<LifeEnemy>().life);
+
+        GameObject[] group = { Put("enemy", 3.4f, 3), Put("enemy", 2.6f, 3), Put("enemy", 3, 3.4f), Put("enemy", 3, 2.6f) };
+        Put("explosion", 3, 3).GetComponent<explosion>().radius = 0.6f;
+        Host.Frames(6);
+        Assert.All(group, e => Assert.True(e == null));
+        Assert.Equal(50, Game.score);
     }
 
     // Job 14 rule: a grenade bounces back off a wall and blows on its fuse; one that touches an enemy blows at once.

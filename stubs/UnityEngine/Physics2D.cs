@@ -201,6 +201,7 @@ namespace UnityEngine
 		}
 
 		public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask = DefaultRaycastLayers) => Overlapping(Circle(point, radius), layerMask);
+		public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = DefaultRaycastLayers) => Colliders(layerMask).Where(c => Overlap(Circle(point, radius), c.Shape)).ToArray();
 		public static Collider2D OverlapBox(Vector2 point, Vector2 size, float angle, int layerMask = DefaultRaycastLayers) => Overlapping(Box(point, size), layerMask);
 		static Collider2D Overlapping(Shape shape, int mask) => Colliders(mask).FirstOrDefault(c => Overlap(shape, c.Shape));
 
