@@ -191,12 +191,14 @@ public class GameManager : MonoBehaviour
                     case gameMode.ARCADE:
                         SceneManager.LoadScene("arcade_shop");
 
-                        // Arcade game over wipes the run: weapon states 0 to 5 are cleared and
-                        // every arcade value is reset to the same starting stock used by
-                        // newArcadeMode.
-                        for (int x = 0; x < 6; x++)
+                        // Arcade game over wipes the run: weapon states and racks 0 to 11 are
+                        // cleared and every arcade value is reset to the same starting stock used
+                        // by newArcadeMode.
+                        for (int x = 0; x < 12; x++)
                         {
                             PlayerPrefs.SetInt("weaponState_arcade" + x, 0);
+                            PlayerPrefs.DeleteKey("arsenalWeaponEnabled_arcade" + x);
+                            PlayerPrefs.DeleteKey("arsenalIdWeapon_arcade" + x);
                         }
 
                         PlayerPrefs.SetInt("savedGame_arcade", 0);

@@ -145,9 +145,8 @@ public class arsenal : MonoBehaviour {
 		
 		audioCollectWeapon.Play();
 
-		// Assigns until idWeapon1 differs from the captured id. If the stored weapon equals the
-		// player's weapon, the condition stays true and this never exits.
-		while(playerWeaponId == player.idWeapon1){
+		// Hands the stored weapon over once, also when it is the player's own weapon.
+		if(playerWeaponId == player.idWeapon1){
 			player.idWeapon1 = idWeapon;
 			player.qntMunWeapons[idWeapon] = ammoWeapon;
 		}
@@ -213,7 +212,8 @@ public class arsenal : MonoBehaviour {
 	}
 
 	void OnTriggerExit2D(Collider2D collider){//Colisor para interagir
-		if(collider.CompareTag("Player") && enabledWeapon || collider.CompareTag("PlayerJump") && enabledWeapon){
+		// Closes what the entry opened, though the rack may have emptied meanwhile.
+		if(collider.CompareTag("Player") && onItem || collider.CompareTag("PlayerJump") && onItem){
 			onItem = false;
 			cheatsController.instance.closeCheats(0);
 		}

@@ -64,7 +64,8 @@ public class boxCollect : MonoBehaviour {
 		player = PlayerController.instance;
 	}
 	
-	void FixedUpdate () {
+	// Runs every frame, so a key release between physics steps is not missed.
+	void Update () {
 		kb_interact = player.kb_interact;
 		js_interact = player.js_interact;
 

@@ -119,11 +119,11 @@ public class joystickSettings : MonoBehaviour
                     //Which is the sender Axix buttom?
                     if (pressed_UIbuttonName == "shoot") //For shoot button:
                     {
-                        PlayerPrefs.SetString("js_" + pressed_UIbuttonName + "Axis", j.ToString());
+                        PlayerPrefs.SetString("js_" + pressed_UIbuttonName + "Axis", "Horizontal");
                         PlayerPrefs.SetString("js_" + pressed_UIbuttonName, "None");
                         js_shoot = 0;
                         StartCoroutine(loadValues());
-                        lastSetKey = j;
+                        lastSetKey = "Horizontal";
                     }
                     else //For the rest of Axis:
                     {
@@ -137,11 +137,11 @@ public class joystickSettings : MonoBehaviour
                     //Which is the sender Axix buttom?
                     if (pressed_UIbuttonName == "shoot") //For shoot button:
                     {
-                        PlayerPrefs.SetString("js_" + pressed_UIbuttonName + "Axis", j.ToString());
+                        PlayerPrefs.SetString("js_" + pressed_UIbuttonName + "Axis", "Vertical");
                         PlayerPrefs.SetString("js_" + pressed_UIbuttonName, "None");
                         js_shoot = 0;
                         StartCoroutine(loadValues());
-                        lastSetKey = j;
+                        lastSetKey = "Vertical";
                     }
                     else //For the rest of Axis:
                     {

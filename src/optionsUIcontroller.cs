@@ -54,6 +54,10 @@ public class optionsUIcontroller : MonoBehaviour {
     void Start() {
 
         resolutionId = PlayerPrefs.GetInt("resolution");
+        // A saved id past this screen's list falls back to its last entry, the default.
+        if (resolutionId >= Screen.resolutions.Length) {
+            resolutionId = Screen.resolutions.Length - 1;
+        }
         fullscreenId = PlayerPrefs.GetInt("fullscreen");
         musicVol = PlayerPrefs.GetFloat("musicVol") * 100;
         soundVol = PlayerPrefs.GetFloat("soundVol") * 100;
@@ -179,6 +183,10 @@ public class optionsUIcontroller : MonoBehaviour {
     }
     public void _loadValues() {
         resolutionId = PlayerPrefs.GetInt("resolution");
+        // A saved id past this screen's list falls back to its last entry, the default.
+        if (resolutionId >= Screen.resolutions.Length) {
+            resolutionId = Screen.resolutions.Length - 1;
+        }
         fullscreenId = PlayerPrefs.GetInt("fullscreen");
         musicVol = PlayerPrefs.GetFloat("musicVol") * 100;
         soundVol = PlayerPrefs.GetFloat("soundVol") * 100;

@@ -145,6 +145,8 @@ public class weapon_item_controller : MonoBehaviour {
 
 	IEnumerator buyItem(){
 		if(gameManager.qntCoins >= coinsPrice && gameManager.qntDiamond >= cristalPrice){
+			// Taken from the stock before the wait below, so a second press meanwhile finds none.
+			qntItem--;
 
 			// Only the first free rack receives the old weapon; setting i to the last index ends
 			// the loop after its wait. Nothing is stored while the player has a single weapon
@@ -169,13 +171,13 @@ public class weapon_item_controller : MonoBehaviour {
 			state = "unlocked";
 			switch(mode){
 			case gameMode.NORMAL:
+				PlayerPrefs.SetString("weaponState" + id.ToString(), "unlocked");
 				if(!gameManager.noSteam){
 					AchievementsController.instance.addUnlockedWeapons(id, "weaponState");
 				}
 				break;
 			case gameMode.ARCADE:
-				// Arcade writes its own unlock key here; normal mode passes the key name to the
-				// achievements controller instead.
+				// Each mode writes its own unlock key here, with Steam on or off.
 				PlayerPrefs.SetString("weaponState_arcade" + id.ToString(), "unlocked");
 				if(!gameManager.noSteam){
 					AchievementsController.instance.addUnlockedWeapons(id, "weaponState_arcade");
@@ -195,7 +197,6 @@ public class weapon_item_controller : MonoBehaviour {
 
 			gameManager.qntCoins -= coinsPrice;
 			gameManager.qntDiamond -= cristalPrice;
-			qntItem--;
 
 			audioWeapon.Play();
 

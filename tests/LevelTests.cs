@@ -343,6 +343,9 @@ public class LevelTests : TestKit
         StoryRun(300, 300);
         ArcadeRun();
         PlayerPrefs.SetString("weaponState_arcade4", "unlocked");
+        PlayerPrefs.SetString("weaponState_arcade7", "unlocked");
+        PlayerPrefs.SetString("arsenalWeaponEnabled_arcade7", "true");
+        PlayerPrefs.SetInt("arsenalIdWeapon_arcade7", 3);
         Play("arcade_level_1");
         Player.hit(8, true);
         Host.Frames(2);
@@ -356,6 +359,7 @@ public class LevelTests : TestKit
         Assert.Equal((3, 0, 1500), (Game.qntDiamond, Game.qntKey, Game.qntCoins));
         Assert.Equal("arcade_level_1", PlayerPrefs.GetString("nextLevelName_arcade"));
         Assert.Equal("locked", PlayerPrefs.GetString("weaponState_arcade4", "locked"));
+        Assert.Equal(("locked", "false", 0), (PlayerPrefs.GetString("weaponState_arcade7", "locked"), PlayerPrefs.GetString("arsenalWeaponEnabled_arcade7", "false"), PlayerPrefs.GetInt("arsenalIdWeapon_arcade7")));
         Assert.Equal(0, PlayerPrefs.GetInt("savedGame_arcade"));
         Assert.Equal((300, 30, 1), (PlayerPrefs.GetInt("scoreSinglePlayer"), PlayerPrefs.GetInt("qntCoins"), PlayerPrefs.GetInt("savedGame")));
     }

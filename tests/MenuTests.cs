@@ -248,8 +248,10 @@ public class MenuTests : TestKit
     public void Options_CancelAndDefault()
     {
         PlayerPrefs.SetFloat("musicVol", .5f);
+        PlayerPrefs.SetInt("resolution", 9); // saved on a larger screen
         Menu();
         Go("OPTIONS");
+        Assert.Equal("1920x1080", ValueOf("RESOLUTION").text);
         Go("MUSIC");
         Side(-1);
         Assert.Equal(.49f, Named("music").GetComponent<AudioSource>().volume, 3);
@@ -276,7 +278,7 @@ public class MenuTests : TestKit
         Assert.Equal("CREDITOS", Named("title").GetComponent<Text>().text);
     }
 
-    // Job 5: the next key is stored as "js_" + the button's name and shown on it.
+    // Job 5: the next key is stored as "js_" + the button's name and shown on it; shoot takes a pushed stick as its axis.
     [Fact]
     public void Controller_BindKey()
     {
@@ -287,6 +289,14 @@ public class MenuTests : TestKit
         Host.Frames(10);
         Assert.Equal("Joystick1Button1", PlayerPrefs.GetString("js_jump"));
         Assert.Equal("Joystick1Button1", Label(Named("jump").GetComponent<button>()).text);
+
+        Go("shoot");
+        Host.Frames(6);
+        Host.SetAxis("Horizontal", 1);
+        Host.Frames(2);
+        Host.SetAxis("Horizontal", 0);
+        Host.Frames(10);
+        Assert.Equal(("Horizontal", "None"), (PlayerPrefs.GetString("js_shootAxis"), PlayerPrefs.GetString("js_shoot")));
     }
 
     // Rule: after APPLY the menu reads a new axis binding; DEFAULT restores it.

@@ -155,6 +155,23 @@ public class ShopBossTests : TestKit
         Assert.True(reached >= 4, "waypoints reached: " + reached);
     }
 
+    // Rule: a weapon is sold once, though interact is pressed again during the sale, and stays bought with Steam off.
+    [Fact]
+    public void WeaponSoldOnceAndKeptWithoutSteam()
+    {
+        Run(false, 1000, 2, 6, 6, 1, 0);
+        Enter("center shop");
+        Game.noSteam = true;
+        WalkTo(1, 1);
+        Host.Press(KeyCode.E);
+        Host.Frames(2);
+        Host.Press(KeyCode.E);
+        Host.Frames(10);
+        Assert.Equal((500, 1), (Game.qntCoins, Game.qntDiamond));
+        Assert.Single(All<arsenal>(), a => a.enabledWeapon);
+        Assert.Equal("unlocked", PlayerPrefs.GetString("weaponState2"));
+    }
+
     // Job 22: buying a weapon in the arcade shop unlocks its achievement on Steam and its arcade key.
     [Fact]
     public void WeaponPurchaseReachesSteam()
@@ -232,6 +249,13 @@ public class ShopBossTests : TestKit
         Assert.True(rack.enabledWeapon);
         Assert.Equal(4, rack.idWeapon);
         Assert.Equal(2, rack.ammoWeapon);
+
+        WalkTo(0, -1);
+        WalkTo(2, -1);
+        Player.idWeapon1 = 4; // the rack's weapon, taken up meanwhile
+        Host.Press(KeyCode.E);
+        Host.Frames(6);
+        Assert.Equal((4, 2), (Player.idWeapon1, Player.qntMunWeapons[4]));
     }
 
     // Rule: the arcade shop's exit leads to the level the last arcade level picked (nextLevelName_arcade).
