@@ -31,7 +31,7 @@ public class LeaderboardPainel : MonoBehaviour {
     private void Start ()
     {
         // Every img_avatar slot must be assigned in the Inspector, or this loop throws on the
-        // first empty one.
+        // first empty one. A filled row shows its avatar once there is one.
         for (int i = 0; i < img_avatar.Length; i++)
         {
             img_avatar[i].enabled = false;
@@ -68,13 +68,15 @@ public class LeaderboardPainel : MonoBehaviour {
 
         for (int i = 0; i < 10; i++)
         {
-            txt_rank[i].text = ranks[i].ToString ();
+            // A row with no entry (rank 0) is left blank.
+            txt_rank[i].text = ranks[i] > 0 ? ranks[i].ToString () : "";
             txt_name[i].text = names[i];
-            txt_score[i].text = scores[i].ToString ();
+            txt_score[i].text = ranks[i] > 0 ? scores[i].ToString () : "";
             // The fixed 180x180 rect starts at the texture's bottom-left corner, so every avatar
             // texture must be at least that large. A pivot of (0,0) is normalized, which puts it
             // at the bottom-left corner of the sprite.
             img_avatar[i].sprite = Sprite.Create (avatar[i], rect, pivot);
+            img_avatar[i].enabled = avatar[i] != null;
         }
         LeaderboardTitle.text = "History Mode";
 
@@ -110,12 +112,13 @@ public class LeaderboardPainel : MonoBehaviour {
 
         for (int i = 0; i < 10; i++)
         {
-            txt_rank[i].text = ranks[i].ToString();
+            txt_rank[i].text = ranks[i] > 0 ? ranks[i].ToString() : "";
             txt_name[i].text = names[i];
             // Arcade scores are zero-padded to at least five digits: 42 becomes "00042", while
             // 123456 stays "123456". Story mode shows scores unpadded.
-            txt_score[i].text = scores[i].ToString("D5");
+            txt_score[i].text = ranks[i] > 0 ? scores[i].ToString("D5") : "";
             img_avatar[i].sprite = Sprite.Create(avatar[i], rect, pivot);
+            img_avatar[i].enabled = avatar[i] != null;
         }
         LeaderboardTitle.text = "Arcade Mode";
 

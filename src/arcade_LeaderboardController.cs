@@ -33,6 +33,8 @@ public class arcade_LeaderboardController : MonoBehaviour
     private static bool s_initialized = false;
 
     private static System.Threading.Timer timer1;
+    // Set by the timer's thread; Update runs the callbacks on the main thread.
+    private static volatile bool s_callbacksDue;
 
     private static CallResult<LeaderboardFindResult_t> m_findResult = new CallResult<LeaderboardFindResult_t>();
     private static CallResult<LeaderboardScoreUploaded_t> m_uploadResult = new CallResult<LeaderboardScoreUploaded_t>();
@@ -64,6 +66,12 @@ public class arcade_LeaderboardController : MonoBehaviour
         {
             s_leaderboardName = leaderboardName;
             Init();
+        }
+
+        if (s_callbacksDue)
+        {
+            s_callbacksDue = false;
+            SteamAPI.RunCallbacks();
         }
 
 
@@ -131,9 +139,8 @@ public class arcade_LeaderboardController : MonoBehaviour
     {
         Debug.Log("STEAM LEADERBOARDS: Found - " + pCallback.m_bLeaderboardFound + " leaderboardID - " + pCallback.m_hSteamLeaderboard.m_SteamLeaderboard);
         m_SteamLeaderboard = pCallback.m_hSteamLeaderboard;
-        // Set even when m_bLeaderboardFound is false, so later calls may use a handle that names
-        // no board.
-        s_initialized = true;
+        // Uploads and downloads wait for a board that was found.
+        s_initialized = !failure && pCallback.m_bLeaderboardFound != 0;
     }
     static void OnLeaderboardUploadResult(LeaderboardScoreUploaded_t pCallback, bool failure)
     {
@@ -148,16 +155,17 @@ public class arcade_LeaderboardController : MonoBehaviour
 
         if (!failure)
         {
-            // Always reads all ten slots even when m_cEntryCount is smaller, so slots past the
-            // returned count hold whatever GetDownloadedLeaderboardEntry leaves there.
+            // Slots past the returned count are emptied (rank 0, no name), so nothing stale shows.
             for (int index = 0; index < m_nLeaderboardEntries.Length; index++)
             {
                 // Index i of the entries array lines up with index i of the three display lists;
                 // keep them the same length.
-                SteamUserStats.GetDownloadedLeaderboardEntry(pCallback.m_hSteamLeaderboardEntries, index, out m_nLeaderboardEntries[index], null, 0);
+                m_nLeaderboardEntries[index] = new LeaderboardEntry_t();
+                if (index < pCallback.m_cEntryCount)
+                    SteamUserStats.GetDownloadedLeaderboardEntry(pCallback.m_hSteamLeaderboardEntries, index, out m_nLeaderboardEntries[index], null, 0);
 
                 leaderboardScoreList[index] = m_nLeaderboardEntries[index].m_nScore;
-                leaderboardNameList[index] = SteamFriends.GetFriendPersonaName(m_nLeaderboardEntries[index].m_steamIDUser);
+                leaderboardNameList[index] = index < pCallback.m_cEntryCount ? SteamFriends.GetFriendPersonaName(m_nLeaderboardEntries[index].m_steamIDUser) : "";
                 leaderboardRankList[index] = m_nLeaderboardEntries[index].m_nGlobalRank;
             }
 
@@ -167,14 +175,15 @@ public class arcade_LeaderboardController : MonoBehaviour
 
     public static void InitTimer()
     {
-        // Starts a new timer on every Init without disposing the previous one, and calls
-        // RunCallbacks once a second from a thread-pool thread rather than the main thread.
+        // Every Init replaces the timer; once a second it asks Update to call RunCallbacks on the
+        // main thread.
+        timer1?.Dispose();
         timer1 = new System.Threading.Timer(timer1_Tick, null, 0, 1000);
 
     }
     private static void timer1_Tick(object state)
     {
-        SteamAPI.RunCallbacks();
+        s_callbacksDue = true;
     }
 
 }

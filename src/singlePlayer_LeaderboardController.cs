@@ -31,6 +31,8 @@ public class singlePlayer_LeaderboardController : MonoBehaviour
     private static bool s_initialized = false;
 
     private static System.Threading.Timer timer1;
+    // Set by the timer's thread; Update runs the callbacks on the main thread.
+    private static volatile bool s_callbacksDue;
 
     private static CallResult<LeaderboardFindResult_t> m_findResult = new CallResult<LeaderboardFindResult_t>();
     private static CallResult<LeaderboardScoreUploaded_t> m_uploadResult = new CallResult<LeaderboardScoreUploaded_t>();
@@ -61,6 +63,12 @@ public class singlePlayer_LeaderboardController : MonoBehaviour
         {
             s_leaderboardName = leaderboardName;
             Init();
+        }
+
+        if (s_callbacksDue)
+        {
+            s_callbacksDue = false;
+            SteamAPI.RunCallbacks();
         }
 
 
@@ -124,9 +132,8 @@ public class singlePlayer_LeaderboardController : MonoBehaviour
     {
         Debug.Log("STEAM LEADERBOARDS: Found - " + pCallback.m_bLeaderboardFound + " leaderboardID - " + pCallback.m_hSteamLeaderboard.m_SteamLeaderboard);
         m_SteamLeaderboard = pCallback.m_hSteamLeaderboard;
-        // Marked initialized whether or not the board was found; check m_bLeaderboardFound before
-        // relying on the handle.
-        s_initialized = true;
+        // Uploads and downloads wait for a board that was found.
+        s_initialized = !failure && pCallback.m_bLeaderboardFound != 0;
     }
     static void OnLeaderboardUploadResult(LeaderboardScoreUploaded_t pCallback, bool failure)
     {
@@ -140,16 +147,17 @@ public class singlePlayer_LeaderboardController : MonoBehaviour
         m_SteamLeaderboardEntries = pCallback.m_hSteamLeaderboardEntries;
 
         if (!failure) {
-            // Loops over all ten slots regardless of m_cEntryCount, so rows beyond the returned
-            // count are not real entries.
+            // Slots past the returned count are emptied (rank 0, no name), so nothing stale shows.
             for (int index = 0; index < m_nLeaderboardEntries.Length; index++)
             {
-                SteamUserStats.GetDownloadedLeaderboardEntry(pCallback.m_hSteamLeaderboardEntries, index, out m_nLeaderboardEntries[index], null, 0);
+                m_nLeaderboardEntries[index] = new LeaderboardEntry_t();
+                if (index < pCallback.m_cEntryCount)
+                    SteamUserStats.GetDownloadedLeaderboardEntry(pCallback.m_hSteamLeaderboardEntries, index, out m_nLeaderboardEntries[index], null, 0);
                 
                 leaderboardScoreList[index] = m_nLeaderboardEntries[index].m_nScore;
                 // Persona names come from the local friends cache and may be empty or placeholder
                 // until Steam has loaded that user.
-                leaderboardNameList[index] = SteamFriends.GetFriendPersonaName(m_nLeaderboardEntries[index].m_steamIDUser);
+                leaderboardNameList[index] = index < pCallback.m_cEntryCount ? SteamFriends.GetFriendPersonaName(m_nLeaderboardEntries[index].m_steamIDUser) : "";
                 leaderboardRankList[index] = m_nLeaderboardEntries[index].m_nGlobalRank;
             }
 
@@ -159,14 +167,14 @@ public class singlePlayer_LeaderboardController : MonoBehaviour
 
     public static void InitTimer()
     {
-        // Each Init call adds another one-second timer that pumps SteamAPI.RunCallbacks off the
-        // main thread; earlier timers are not stopped.
+        // Each Init call replaces the one-second timer that asks Update to pump SteamAPI.RunCallbacks.
+        timer1?.Dispose();
         timer1 = new System.Threading.Timer(timer1_Tick, null, 0, 1000);
 
     }
     private static void timer1_Tick(object state)
     {
-       SteamAPI.RunCallbacks();
+        s_callbacksDue = true;
     }
 
 }

@@ -313,7 +313,7 @@ public class LevelTests : TestKit
         var rows = Rows(8);
         Assert.Equal(new[] { "8", "9", "10", "11", "12" }, rows.Take(5).Select(r => r.rank));
         Assert.Equal(("12", "Me", true), rows[4]);
-        Assert.All(rows.Skip(5), r => Assert.Equal("", r.name));
+        Assert.All(rows.Skip(5), r => Assert.Equal(("", ""), (r.rank, r.name)));
         Assert.Equal(1, rows.Count(r => r.yellow));
 
         SteamHost.AddEntry(Board, Me, "Me", 5000);
@@ -325,7 +325,7 @@ public class LevelTests : TestKit
         Assert.Equal(new[] { "1", "2", "3", "4", "5", "6" }, rows.Take(6).Select(r => r.rank));
         Assert.Equal(("1", "Me", true), rows[0]);
         Assert.Equal(("2", "P11", false), rows[1]);
-        Assert.All(rows.Skip(6), r => Assert.Equal("", r.name));
+        Assert.All(rows.Skip(6), r => Assert.Equal(("", ""), (r.rank, r.name)));
 
         // An arcade save uploads the arcade score to the arcade board.
         ArcadeRun();
@@ -334,6 +334,26 @@ public class LevelTests : TestKit
         Steam(() => Said("STEAM LEADERBOARDS: Found - 1 leaderboardID - 2"));
         Game.saveDate();
         Assert.Equal((Me, "Me", 700, 1), SteamHost.Board("_arcadeLeaderboard")[0]);
+        arcade_LeaderboardController arcade = arcade_LeaderboardController.instance;
+        arcade.DownloadScore();
+        Steam(() => arcade.userName == "Me");
+        LeaderboardPainel.instance.InitLeaderboard();
+        LeaderboardPainel p = LeaderboardPainel.instance;
+        Assert.Equal(("1", "Me", "00700"), (p.txt_rank[0].text, p.txt_name[0].text, p.txt_score[0].text));
+        Assert.All(Enumerable.Range(1, 9), i => Assert.Equal(("", "", ""), (p.txt_rank[i].text, p.txt_name[i].text, p.txt_score[i].text)));
+    }
+
+    // Rule (job 11): the Steam results reach the boards on the game's own thread.
+    [Fact]
+    public void LeaderboardResultsOnTheGameThread()
+    {
+        int game = Environment.CurrentManagedThreadId, found = 0;
+        Host.Output = line => { lock (printed) printed.Add(line); if (line.StartsWith("STEAM LEADERBOARDS: Found")) found = Environment.CurrentManagedThreadId; };
+        StoryRun(0, 0);
+        Host.LoadScene("1");
+        Thread.Sleep(500);
+        Host.Frames(1);
+        Assert.Equal(game, found);
     }
 
     // Rule (job 9): arcade game over puts the run back to a new run's stock, bought weapons locked again, and leaves the story run alone.
