@@ -125,9 +125,12 @@ public class ShopBossTests : TestKit
         WakeBoss();
         Until(() => !Game.lockAll, 110, "the 2 s look at the boss");
         int count = SnakeBossController.instance.qntSnake;
-        foreach (MonoBehaviour segment in new MonoBehaviour[] { All<AI_SnakeBoss>()[4], All<SnakeIABoss>()[2] })
+        AI_SnakeBoss centipede = All<AI_SnakeBoss>()[4];
+        SnakeIABoss snake = All<SnakeIABoss>()[2];
+        centipede.life = 0;
+        snake.life = 0;
+        foreach (MonoBehaviour segment in new MonoBehaviour[] { centipede, snake })
         {
-            segment.GetType().GetField("life").SetValue(segment, segment is AI_SnakeBoss ? 0 : (object)0f);
             var step = segment.GetType().GetMethod("FixedUpdate", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
             for (int i = 0; i < 2; i++) if (segment.enabled) step.Invoke(segment, null); // as the engine steps it
         }
