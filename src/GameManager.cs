@@ -191,28 +191,8 @@ public class GameManager : MonoBehaviour
                     case gameMode.ARCADE:
                         SceneManager.LoadScene("arcade_shop");
 
-                        // Arcade game over wipes the run: weapon states and racks 0 to 11 are
-                        // cleared and every arcade value is reset to the same starting stock used
-                        // by newArcadeMode.
-                        for (int x = 0; x < 12; x++)
-                        {
-                            PlayerPrefs.SetInt("weaponState_arcade" + x, 0);
-                            PlayerPrefs.DeleteKey("arsenalWeaponEnabled_arcade" + x);
-                            PlayerPrefs.DeleteKey("arsenalIdWeapon_arcade" + x);
-                        }
-
-                        PlayerPrefs.SetInt("savedGame_arcade", 0);
-                        PlayerPrefs.SetInt("qntLife_arcade", 6);
-                        PlayerPrefs.SetInt("limitLife_arcade", 6);
-                        PlayerPrefs.SetInt("qntKey_arcade", 0);
-                        PlayerPrefs.SetInt("qntDiamond_arcade", 3);
-                        PlayerPrefs.SetInt("scorePlayer_arcade", 0);
-                        PlayerPrefs.SetInt("qntCoins_arcade", 1500);
-                        PlayerPrefs.SetInt("qntMunWeapon_arcade0", 75);
-                        PlayerPrefs.SetInt("idWeapon1_arcade", 0);
-                        PlayerPrefs.SetInt("idWeapon2_arcade", 0);
-                        PlayerPrefs.SetString("useTwoWeapon_arcade", "false");
-                        PlayerPrefs.SetString("nextLevelName_arcade", "arcade_level_1");
+                        // Arcade game over wipes the run back to a new arcade run's stock.
+                        newArcadeMode();
                         break;
 
                 }

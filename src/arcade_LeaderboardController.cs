@@ -162,7 +162,9 @@ public class arcade_LeaderboardController : MonoBehaviour
                 // keep them the same length.
                 m_nLeaderboardEntries[index] = new LeaderboardEntry_t();
                 if (index < pCallback.m_cEntryCount)
+                {
                     SteamUserStats.GetDownloadedLeaderboardEntry(pCallback.m_hSteamLeaderboardEntries, index, out m_nLeaderboardEntries[index], null, 0);
+                }
 
                 leaderboardScoreList[index] = m_nLeaderboardEntries[index].m_nScore;
                 leaderboardNameList[index] = index < pCallback.m_cEntryCount ? SteamFriends.GetFriendPersonaName(m_nLeaderboardEntries[index].m_steamIDUser) : "";

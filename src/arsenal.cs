@@ -135,7 +135,7 @@ public class arsenal : MonoBehaviour {
 
 	/// <summary>
 	/// Swaps the player's first weapon with the stored one. The player's id and ammo are captured
-	/// first because the loop overwrites them.
+	/// first because the swap overwrites them.
 	/// </summary>
 	IEnumerator getingWeapon(){//pegar a sua arma(NORMAL)
 		getWeapon = true;
@@ -145,11 +145,8 @@ public class arsenal : MonoBehaviour {
 		
 		audioCollectWeapon.Play();
 
-		// Hands the stored weapon over once, also when it is the player's own weapon.
-		if(playerWeaponId == player.idWeapon1){
-			player.idWeapon1 = idWeapon;
-			player.qntMunWeapons[idWeapon] = ammoWeapon;
-		}
+		player.idWeapon1 = idWeapon;
+		player.qntMunWeapons[idWeapon] = ammoWeapon;
 
 		// getWeapon stays true for this 0.1 s, blocking a second swap from the same key press.
 		yield return new WaitForSeconds(.1f);

@@ -152,7 +152,9 @@ public class singlePlayer_LeaderboardController : MonoBehaviour
             {
                 m_nLeaderboardEntries[index] = new LeaderboardEntry_t();
                 if (index < pCallback.m_cEntryCount)
+                {
                     SteamUserStats.GetDownloadedLeaderboardEntry(pCallback.m_hSteamLeaderboardEntries, index, out m_nLeaderboardEntries[index], null, 0);
+                }
                 
                 leaderboardScoreList[index] = m_nLeaderboardEntries[index].m_nScore;
                 // Persona names come from the local friends cache and may be empty or placeholder

@@ -201,9 +201,10 @@ namespace UnityEngine
 		}
 
 		public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask = DefaultRaycastLayers) => Overlapping(Circle(point, radius), layerMask);
-		public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = DefaultRaycastLayers) => Colliders(layerMask).Where(c => Overlap(Circle(point, radius), c.Shape)).ToArray();
+		public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = DefaultRaycastLayers) => AllOverlapping(Circle(point, radius), layerMask).ToArray();
 		public static Collider2D OverlapBox(Vector2 point, Vector2 size, float angle, int layerMask = DefaultRaycastLayers) => Overlapping(Box(point, size), layerMask);
-		static Collider2D Overlapping(Shape shape, int mask) => Colliders(mask).FirstOrDefault(c => Overlap(shape, c.Shape));
+		static Collider2D Overlapping(Shape shape, int mask) => AllOverlapping(shape, mask).FirstOrDefault();
+		static IEnumerable<Collider2D> AllOverlapping(Shape shape, int mask) => Colliders(mask).Where(c => Overlap(shape, c.Shape));
 
 		// The nearest hit along the ray; a ray that starts inside a collider hits it at once.
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
