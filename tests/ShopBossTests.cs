@@ -139,7 +139,8 @@ public class ShopBossTests : TestKit
         Assert.Equal(1.25f, SnakeBossController.instance.velMov, 3);
     }
 
-    // Rule: the snake's head, faster than its waypoint threshold, still passes from waypoint to waypoint.
+    // Rule: the snake's head, faster than its waypoint threshold, still passes from waypoint to waypoint and reaches
+    // its destiny, which then changes.
     [Fact]
     public void FastSnakeHeadKeepsItsRoute()
     {
@@ -150,12 +151,16 @@ public class ShopBossTests : TestKit
         SnakeIABoss head = All<SnakeIABoss>()[0];
         int reached = 0;
         waypointsController last = head.NextWaypoint;
+        Transform destiny = head.destiny;
+        bool destinyChanged = false;
         for (int i = 0; i < 400; i++)
         {
             Host.Frames(1);
             if (head.NextWaypoint != last) { reached++; last = head.NextWaypoint; }
+            destinyChanged |= head.destiny != destiny;
         }
         Assert.True(reached >= 4, "waypoints reached: " + reached);
+        Assert.True(destinyChanged, "the destiny " + destiny.name + " never reached");
     }
 
     // Rule: a weapon is sold once, though interact is pressed again during the sale, and stays bought with Steam off.
