@@ -1,104 +1,85 @@
 using UnityEngine;
 
-[System.Serializable]
-public class door{
-
-	public bool openDoor;
-	public Animator myAnim;
-	public AudioSource myAudio;
-}
-
-[System.Serializable]
-public class buttonDoor{
-
-	public doorButton myDoor;
-	public bool oneClickToOpen;
-	public Animator myAnim;
-	public LayerMask activeLayer;
-	public Vector2 sizeBoxCollider;
-	public bool onButton;
-	public bool green;
-	public bool red;
-	public AudioSource myAudio;
-}
-
 /// <summary>
-/// One component serving as a door or a button, chosen by thisIs.
+/// A key door: opening it costs one key. With closeThisDoor set, it starts open and shuts behind
+/// the player.
 /// </summary>
-public class doorButton : MonoBehaviour {
+public class doorController : MonoBehaviour {
 
-	public type thisIs;
-	public enum type { DOOR, BUTTON };
-	public door _door;
-	public buttonDoor _button;
+	public Animator anim;
 
-	[Space(15)]
-	public bool _disabled;
+	public LayerMask playerLayer;
+
+	public float radius;
+	bool open;
+	bool player;
+
+	public bool closeThisDoor;
 
 	// Use this for initialization
 	void Start () {
-		_button.onButton = false;
-		// Stays idle until it becomes visible and _disabled is false.
 		this.enabled = false;
+
+		// A closing door starts open and is closed later in FixedUpdate.
+		if (closeThisDoor) {
+			open = true;
+		}
 	}
 	
 	void FixedUpdate () {
+	
+		anim.SetBool ("aberto",open);
 
-		// Only one-click buttons act; once pressed, onButton never resets, so the door stays open.
-		if(thisIs == type.BUTTON)
-		if(_button.oneClickToOpen)
-		{
-			if(Physics2D.OverlapBox (transform.position, _button.sizeBoxCollider, 0, _button.activeLayer))
+
+		if (!closeThisDoor) {
+			player = Physics2D.OverlapCircle (transform.position, radius, playerLayer);
+			
+			
+			if(player && GameManager.instance.qntKey > 0 && !open)
 			{
-				// The arrow target is set only on the first pressed frame, while onButton is still
-				// false.
-				if(!_button.onButton)
-				if(_button.green)
-				{
-					arrows.instance.setGreenDestiny((Vector2)_button.myDoor.transform.position);
-				}else if(!_button.onButton)
-				if(_button.red)
-				{
-					arrows.instance.setRedDestiny((Vector2)_button.myDoor.transform.position);
-				}
+			cheatsController.instance.openCheats (0);
 
-				_button.onButton = true;
-				// Opens the linked door, which applies the state in its own Update.
-				_button.myDoor._door.openDoor = true;
+				// Bound to E directly, not to the remapped interact key.
+				if(Input.GetKey (KeyCode.E))
+				{
+					// Setting open first makes each door take exactly one key.
+					open = true;
+					GameManager.instance.qntKey--;
+					cheatsController.instance.closeCheats (0);
+					cheatsController.instance.closeCheats (1);
+					
+				}
+			}
+			
+			
+			// Prompt 1 shows when the player is near but has no key.
+			if(player && GameManager.instance.qntKey <= 0 && !open)
+			{
+			cheatsController.instance.openCheats (1);
+
+			}
+			
+			if(!player && (Physics2D.OverlapCircle(transform.position, radius *2, playerLayer)) && !open)
+			{
+			cheatsController.instance.closeCheats (0);
+			cheatsController.instance.closeCheats (1);
+			}
+		} else {
+			if(Physics2D.OverlapCircle(transform.position, radius *2, playerLayer)){
+			      // Closes once the player is above the door, within 2 × radius.
+			      if(PlayerController.instance.transform.position.y > transform.position.y){
+					open = false;
+				}
 			}
 
-			_button.myAnim.SetBool("onButton", _button.onButton);
-
 		}
-	
+
 	}
-
-	void Update()
-	{
-		if(thisIs == type.DOOR){
-			_door.myAnim.SetBool("aberto", _door.openDoor);
-				}
-	}
-
-	public void openDoor() {
-
-		_door.myAudio.Play ();
-	
-	}
-
-	public void buttonOn(){
-		_button.myAudio.Play ();
-	}
-
-
-	public void OnBecameVisible ()  {
-		if(!_disabled){
-			this.enabled = true;
-		}
+	void OnBecameVisible ()  {
+		this.enabled = true;
 	}
 	
-	public void OnBecameInvisible(){
+	void OnBecameInvisible(){
 		this.enabled = false;
 	}
-
 }
