@@ -77,7 +77,7 @@ public class KeyCodeDetect_Test : MonoBehaviour {
 					string axis = i.ToString()+"js axis";
 					if(Input.GetAxis (axis) <= -1f || Input.GetAxis (axis) >= 1f)
 					{
-						PlayerPrefs.SetString (pressed_UIbuttonName, axis.ToString());
+						PlayerPrefs.SetString (pressed_UIbuttonName, axis);
 						StartCoroutine(loadNewKeysAndAxis());
 						lastSetKey = axis;
 					}

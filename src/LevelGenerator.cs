@@ -213,7 +213,7 @@ public class LevelGenerator : MonoBehaviour {
 
 					if (createdTiles.Contains (item) && createdTiles.Contains (bottomTile) && createdTiles.Contains (leftTile) && createdTiles.Contains (rightTile) && createdTiles.Contains (topTile) || item == lastTile)
 					{
-						GameObject newPortal = Instantiate (portal, item, transform.rotation) as GameObject;
+						GameObject newPortal = Instantiate (portal, item, transform.rotation);
 						createdPortal = newPortal.transform;
 						createdPortal.GetComponentInChildren<portalFinalLevel> ().shopLevelName = shopLevelName;
 						createdPortal.gameObject.SetActive (false);
@@ -509,7 +509,7 @@ public class LevelGenerator : MonoBehaviour {
 				if (!createdTiles.Contains (pos))
 				{
 					modifyDir = true;
-					GameObject tile = Instantiate (tiles[tileIndex], pos, transform.rotation) as GameObject;
+					GameObject tile = Instantiate (tiles[tileIndex], pos, transform.rotation);
 					createdTiles.Add (tile.transform.position);
 					tile.transform.parent = tilesParent.transform;
 
@@ -535,7 +535,7 @@ public class LevelGenerator : MonoBehaviour {
 	{
 		if (generatorInScene < maxGeneratorPerScene)
 		{
-			GameObject newGen = (GameObject)Instantiate (newGenerator, transform.position, transform.rotation);
+			GameObject newGen = Instantiate (newGenerator, transform.position, transform.rotation);
 			newFloorGenerator newGenClass = newGen.GetComponent<newFloorGenerator> ();
 			newGen.transform.parent = newGeneratorsParent.transform;
 
@@ -578,7 +578,7 @@ public class LevelGenerator : MonoBehaviour {
 		// One decoration per cell, and never on a cell that already holds an enemy.
 		if (spawnChance <= createDecorationChance && !createdObjectsPos.Contains (transform.position) && !createdEnemies.Contains(transform.position))
 		{
-			GameObject objct = Instantiate (decoration [objectIndex], transform.position, transform.rotation) as GameObject;
+			GameObject objct = Instantiate (decoration [objectIndex], transform.position, transform.rotation);
 			createdObjectsPos.Add (objct.transform.position);
 			objct.transform.parent = objectsParent.transform;
 		}
@@ -592,7 +592,7 @@ public class LevelGenerator : MonoBehaviour {
 		// none act before the level is finished; CheckEnemiesActive turns them on.
 		if (distance >= minDistanceToSpawn && Random.value <= spawnEnemiesChance && !createdEnemies.Contains (transform.position) && !createdObjectsPos.Contains (transform.position) && createdEnemies.Count < maxEnemiesInScene)
 		{
-			GameObject enemy = Instantiate (enemies [enemyIndex], transform.position, transform.rotation) as GameObject;
+			GameObject enemy = Instantiate (enemies [enemyIndex], transform.position, transform.rotation);
 			createdEnemies.Add (enemy.transform.position);
 			createdEnemiesTransform.Add (enemy.transform);
 
@@ -606,7 +606,7 @@ public class LevelGenerator : MonoBehaviour {
 		// The origin cell never gets a trap.
 		if (!createdTrapsPos.Contains (transform.position) && transform.position != Vector3.zero && createdTrapsPos.Count < maxTrapsInScene)
 		{
-			GameObject trap = Instantiate (traps [trapIndex], transform.position, transform.rotation) as GameObject;
+			GameObject trap = Instantiate (traps [trapIndex], transform.position, transform.rotation);
 			createdTrapsPos.Add (trap.transform.position);
 			trap.transform.parent = trapsParent.transform;
 		}
@@ -635,7 +635,7 @@ public class LevelGenerator : MonoBehaviour {
 
 					if (!createdTiles.Contains (pos) && !createdWallsPos.Contains(pos))
 					{
-						GameObject wall = Instantiate (this.wall, pos, transform.rotation) as GameObject;
+						GameObject wall = Instantiate (this.wall, pos, transform.rotation);
 						createdWalls.Add (wall.transform);
 						createdWallsPos.Add (wall.transform.position);
 						wall.transform.parent = wallParent.transform;
@@ -654,7 +654,7 @@ public class LevelGenerator : MonoBehaviour {
 
 					if (!createdTiles.Contains (pos) && !createdWallsPos.Contains(pos) && !createdWallBordersPos.Contains(pos))
 					{
-						GameObject wall = Instantiate (wallBordes, pos, transform.rotation) as GameObject;
+						GameObject wall = Instantiate (wallBordes, pos, transform.rotation);
 						createdWallBorders.Add (wall.transform);
 						createdWallBordersPos.Add (wall.transform.position);
 						wall.transform.parent = wallParent.transform;

@@ -111,7 +111,7 @@ public class Objects : MonoBehaviour {
 		
 		
 		//destroi o objeto
-		GameObject instacia = (GameObject) Instantiate (destroyedObject, transform.position, transform.rotation);		
+		GameObject instacia = Instantiate (destroyedObject, transform.position, transform.rotation);		
 		instacia.GetComponent<SpriteRenderer> ().flipX = sprite.flipX;
 		instacia.transform.localScale = transform.localScale;
 		Destroy (gameObject);

@@ -48,7 +48,7 @@ public class TNT : MonoBehaviour {
 	}
 
 	public void explode(){
-		GameObject instacia = (GameObject) Instantiate(_explosion, transform.position, transform.rotation);
+		GameObject instacia = Instantiate(_explosion, transform.position, transform.rotation);
 		// Each explosion gets a radius between 0.6 and 0.75.
 		instacia.GetComponent<explosion>().radius = Random.Range(0.6f, 0.75f);
 		Destroy(gameObject);

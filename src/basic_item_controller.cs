@@ -87,7 +87,7 @@ public class basic_item_controller : MonoBehaviour {
 						gameManager.qntDiamond -= cristalPrice;
 						qntItem--;
 
-						GameObject i = Instantiate(itemTextEffect, player.transform.position, Quaternion.identity) as GameObject;
+						GameObject i = Instantiate(itemTextEffect, player.transform.position, Quaternion.identity);
 						i.GetComponent<textBasic>().txt = "+1 MAX LIFE";
 					}
 				break;
@@ -102,7 +102,7 @@ public class basic_item_controller : MonoBehaviour {
 						gameManager.qntDiamond -= cristalPrice;
 						qntItem--;
 
-						GameObject lifeEffect = Instantiate(itemTextEffect, player.transform.position, Quaternion.identity) as GameObject;
+						GameObject lifeEffect = Instantiate(itemTextEffect, player.transform.position, Quaternion.identity);
 						lifeEffect.GetComponent<textBasic>().txt = "+2 LIFE";
 					}
 				break;
@@ -117,7 +117,7 @@ public class basic_item_controller : MonoBehaviour {
 						gameManager.qntDiamond -= cristalPrice;
 						qntItem--;
 
-						GameObject ammoEffect = Instantiate(itemTextEffect, player.transform.position, Quaternion.identity) as GameObject;
+						GameObject ammoEffect = Instantiate(itemTextEffect, player.transform.position, Quaternion.identity);
 						ammoEffect.GetComponent<textBasic>().txt = "+" + player.lowBullets1 + " bullets";
 					}
 				break;

@@ -58,7 +58,7 @@ public class boxCollect : MonoBehaviour {
 		this.enabled = false;
 
 		// The drop is rolled once at Start, so a given box's reward is fixed before it is opened.
-		chanceItem = ((float)Random.value);
+		chanceItem = Random.value;
 		// Float range, so the count can be fractional, for example 3.4.
 		dropCoinsCount = Random.Range (minDropCoins, maxDropCoins);
 		player = PlayerController.instance;

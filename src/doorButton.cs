@@ -55,11 +55,11 @@ public class doorButton : MonoBehaviour {
 				if(!_button.onButton)
 				if(_button.green)
 				{
-					arrows.instance.setGreenDestiny((Vector2)_button.myDoor.transform.position);
+					arrows.instance.setGreenDestiny(_button.myDoor.transform.position);
 				}else if(!_button.onButton)
 				if(_button.red)
 				{
-					arrows.instance.setRedDestiny((Vector2)_button.myDoor.transform.position);
+					arrows.instance.setRedDestiny(_button.myDoor.transform.position);
 				}
 
 				_button.onButton = true;

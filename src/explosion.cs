@@ -94,11 +94,11 @@ public class explosion : MonoBehaviour {
 		_sprite.color = Color.white;
 
 		//criar fogo
-		GameObject fire = (GameObject) Instantiate(fireExplosion, this.transform.position, this.transform.rotation);
+		GameObject fire = Instantiate(fireExplosion, this.transform.position, this.transform.rotation);
 		fire.transform.localScale = new Vector3(radius * 2, radius * 2, 1);
 
 		//criar efeito de explosão
-		GameObject effect = (GameObject) Instantiate(explosionEffect, this.transform.position, this.transform.rotation);
+		GameObject effect = Instantiate(explosionEffect, this.transform.position, this.transform.rotation);
 		effect.transform.localScale = new Vector3(radius, radius, 1);
 
 		StartCoroutine(WaitToEndExplosion());

@@ -101,7 +101,7 @@ public class joystickSettings : MonoBehaviour
                     {
                         // If shoot is bound to an axis, the button binding is cleared to "None".
                         // js_shoot is then 0, and the feedback shows the axis name instead.
-                        PlayerPrefs.SetString("js_" + pressed_UIbuttonName + "Axis", j.ToString());
+                        PlayerPrefs.SetString("js_" + pressed_UIbuttonName + "Axis", j);
                         PlayerPrefs.SetString("js_" + pressed_UIbuttonName, "None");
                         js_shoot = 0;
                         StartCoroutine(loadValues());
@@ -109,7 +109,7 @@ public class joystickSettings : MonoBehaviour
                     }
                     else //For the rest of Axis:
                     {
-                        PlayerPrefs.SetString("js_" + pressed_UIbuttonName, j.ToString());
+                        PlayerPrefs.SetString("js_" + pressed_UIbuttonName, j);
                         StartCoroutine(loadValues());
                         lastSetKey = j;
                     }
@@ -251,22 +251,22 @@ public class joystickSettings : MonoBehaviour
             if (uiInputButtons.GetChild(i).name == "LjoyX")
             {
                 uiInputButtons.GetChild(i).GetComponentInChildren<Text>().color = Color.white;
-                uiInputButtons.GetChild(i).GetComponentInChildren<Text>().text = js_LjoyX.ToString();
+                uiInputButtons.GetChild(i).GetComponentInChildren<Text>().text = js_LjoyX;
             }
             else if (uiInputButtons.GetChild(i).name == "LjoyY")
             {
                 uiInputButtons.GetChild(i).GetComponentInChildren<Text>().color = Color.white;
-                uiInputButtons.GetChild(i).GetComponentInChildren<Text>().text = js_LjoyY.ToString();
+                uiInputButtons.GetChild(i).GetComponentInChildren<Text>().text = js_LjoyY;
             }
             else if (uiInputButtons.GetChild(i).name == "RjoyX")
             {
                 uiInputButtons.GetChild(i).GetComponentInChildren<Text>().color = Color.white;
-                uiInputButtons.GetChild(i).GetComponentInChildren<Text>().text = js_RjoyX.ToString();
+                uiInputButtons.GetChild(i).GetComponentInChildren<Text>().text = js_RjoyX;
             }
             else if (uiInputButtons.GetChild(i).name == "RjoyY")
             {
                 uiInputButtons.GetChild(i).GetComponentInChildren<Text>().color = Color.white;
-                uiInputButtons.GetChild(i).GetComponentInChildren<Text>().text = js_RjoyY.ToString();
+                uiInputButtons.GetChild(i).GetComponentInChildren<Text>().text = js_RjoyY;
             }
             else if (uiInputButtons.GetChild(i).name == "jump")
             {
@@ -292,7 +292,7 @@ public class joystickSettings : MonoBehaviour
                 }
                 else
                 {
-                    uiInputButtons.GetChild(i).GetComponentInChildren<Text>().text = js_axisShoot.ToString();
+                    uiInputButtons.GetChild(i).GetComponentInChildren<Text>().text = js_axisShoot;
                 }
             }
             else if (uiInputButtons.GetChild(i).name == "pause")

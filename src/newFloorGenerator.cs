@@ -110,7 +110,7 @@ public class newFloorGenerator : MonoBehaviour {
 
 	GameObject place (GameObject prefab, GameObject parent, List<Vector3> positions)
 	{
-		GameObject obj = Instantiate (prefab, transform.position, transform.rotation) as GameObject;
+		GameObject obj = Instantiate (prefab, transform.position, transform.rotation);
 		positions.Add (obj.transform.position);
 		obj.transform.parent = parent.transform;
 		return obj;
