@@ -56,15 +56,15 @@ public class LeaderboardPainel : MonoBehaviour {
 
     void GetHistoryModeLeaderboardData ()
     {
-        singlePlayer_LeaderboardController instance2 = singlePlayer_LeaderboardController.instance;
-        instance2.DownloadScore ();
-        userName = instance2.userName;
+        singlePlayer_LeaderboardController controller = singlePlayer_LeaderboardController.instance;
+        controller.DownloadScore ();
+        userName = controller.userName;
         // These are the controller's own arrays, not copies. The row loops assume each one holds
         // at least ten entries.
-        ranks = instance2.leaderboardRankList;
-        names = instance2.leaderboardNameList;
-        scores = instance2.leaderboardScoreList;
-        avatar = instance2.downloadedAvatarUserList;
+        ranks = controller.leaderboardRankList;
+        names = controller.leaderboardNameList;
+        scores = controller.leaderboardScoreList;
+        avatar = controller.downloadedAvatarUserList;
 
         for (int i = 0; i < 10; i++)
         {
@@ -102,13 +102,13 @@ public class LeaderboardPainel : MonoBehaviour {
 
     void GetRandomModeLeaderboardData()
     {
-        arcade_LeaderboardController instance2 = arcade_LeaderboardController.instance;
-        instance2.DownloadScore();
-        userName = instance2.userName;
-        ranks = instance2.leaderboardRankList;
-        names = instance2.leaderboardNameList;
-        scores = instance2.leaderboardScoreList;
-        avatar = instance2.downloadedAvatarUserList;
+        arcade_LeaderboardController controller = arcade_LeaderboardController.instance;
+        controller.DownloadScore();
+        userName = controller.userName;
+        ranks = controller.leaderboardRankList;
+        names = controller.leaderboardNameList;
+        scores = controller.leaderboardScoreList;
+        avatar = controller.downloadedAvatarUserList;
 
         for (int i = 0; i < 10; i++)
         {

@@ -87,8 +87,8 @@ public class basic_item_controller : MonoBehaviour {
 						gameManager.qntDiamond -= cristalPrice;
 						qntItem--;
 
-						GameObject i = Instantiate(itemTextEffect, player.transform.position, Quaternion.identity);
-						i.GetComponent<textBasic>().txt = "+1 MAX LIFE";
+						GameObject extraLifeEffect = Instantiate(itemTextEffect, player.transform.position, Quaternion.identity);
+						extraLifeEffect.GetComponent<textBasic>().txt = "+1 MAX LIFE";
 					}
 				break;
 				case itemType.LIFE:

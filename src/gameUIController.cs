@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// </summary>
 public class gameUIController : MonoBehaviour {
 
-    private GameManager DateBase;
+    private GameManager gameManager;
 
     public Text txtDiamond;
     public Text txtKey;
@@ -41,7 +41,7 @@ public class gameUIController : MonoBehaviour {
 
     void Start() {
 
-        DateBase = GameManager.instance;
+        gameManager = GameManager.instance;
         // Update only recolours the first ammo label, so the second weapon slot stays gray.
         gunIcon2.color = Color.gray;
         txtMunGun2.color = Color.gray;
@@ -53,10 +53,10 @@ public class gameUIController : MonoBehaviour {
         if (!notShowScore) {
             // D5 pads to five digits, so 42 becomes "00042". Longer values print in full, so
             // 123456 stays 123456.
-            txtScore.text = "" + DateBase.score.ToString("D5");
+            txtScore.text = "" + gameManager.score.ToString("D5");
         }
 
-        txtCoins.text = "" + DateBase.qntCoins.ToString("D");
+        txtCoins.text = "" + gameManager.qntCoins.ToString("D");
 
         idWeapon1 = PlayerController.instance.idWeapon1;
         idWeapon2 = PlayerController.instance.idWeapon2;
@@ -79,8 +79,8 @@ public class gameUIController : MonoBehaviour {
 
         weapon2.gameObject.SetActive(PlayerController.instance.twoWeapons);
 
-        txtDiamond.text = "" + DateBase.qntDiamond.ToString();
-        txtKey.text = "" + DateBase.qntKey.ToString();
+        txtDiamond.text = "" + gameManager.qntDiamond.ToString();
+        txtKey.text = "" + gameManager.qntKey.ToString();
 
         // Life counts half hearts across six images, with 12 as the maximum. For example, 7 gives
         // three full, one half and two empty. Values outside 0–12 match no branch and keep last

@@ -93,25 +93,25 @@ public class joystickSettings : MonoBehaviour
             //Verify if any axis is pushed.
             for (int i = 3; i < joystickAxisName.Length; i++)
             {
-                string j = i.ToString() + "js axis";
-                if (Input.GetAxis(j) <= -1 || Input.GetAxis(j) >= 1) //Is pressed in +1 or -1?
+                string axis = i.ToString() + "js axis";
+                if (Input.GetAxis(axis) <= -1 || Input.GetAxis(axis) >= 1) //Is pressed in +1 or -1?
                 {
                     //Which is the sender Axix buttom?
                     if (pressed_UIbuttonName == "shoot") //For shoot button:
                     {
                         // If shoot is bound to an axis, the button binding is cleared to "None".
                         // js_shoot is then 0, and the feedback shows the axis name instead.
-                        PlayerPrefs.SetString("js_" + pressed_UIbuttonName + "Axis", j);
+                        PlayerPrefs.SetString("js_" + pressed_UIbuttonName + "Axis", axis);
                         PlayerPrefs.SetString("js_" + pressed_UIbuttonName, "None");
                         js_shoot = 0;
                         StartCoroutine(loadValues());
-                        lastSetKey = j;
+                        lastSetKey = axis;
                     }
                     else //For the rest of Axis:
                     {
-                        PlayerPrefs.SetString("js_" + pressed_UIbuttonName, j);
+                        PlayerPrefs.SetString("js_" + pressed_UIbuttonName, axis);
                         StartCoroutine(loadValues());
-                        lastSetKey = j;
+                        lastSetKey = axis;
                     }
                 }
                 else if (Input.GetAxis("Horizontal") <= -1 || Input.GetAxis("Horizontal") >= 1) //Is pressed in +1 or -1?
