@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>The player (job 12), the guns (13), shots and blasts (14), enemies (15), boxes and doors (18),
+/// <summary>The player, the guns, shots and blasts, enemies, boxes and doors,
 /// played in story level "1" from the example, beside the generated floor.</summary>
 public class CombatTests : TestKit
 {
@@ -61,7 +61,7 @@ public class CombatTests : TestKit
         MoveTo(dx, 0);
     }
 
-    // Job 12: walk with the keyboard axis, face the mouse, jump (PlayerJump for 0.8 s), swap guns, hold the minimap open, walk onto the pickups.
+    // Walk with the keyboard axis, face the mouse, jump (PlayerJump for 0.8 s), swap guns, hold the minimap open, walk onto the pickups.
     [Fact]
     public void PlayerWalksAimsJumpsSwapsAndOpensTheMap()
     {
@@ -114,7 +114,7 @@ public class CombatTests : TestKit
         Assert.Equal("+ 2 Life", Host.SceneObjects().Single(g => g.name == "textMedKitCollect(Clone)").GetComponentInChildren<TextMesh>().text);
     }
 
-    // Job 12 rule: the right stick fully tilted hands the aim to the gamepad (both sticks aim), the mouse's fire key takes it back.
+    // The right stick fully tilted hands the aim to the gamepad (both sticks aim), the mouse's fire key takes it back.
     [Fact]
     public void StickAimsUntilTheMouseFires()
     {
@@ -142,7 +142,7 @@ public class CombatTests : TestKit
         Assert.False(Player.sprite.flipX);
     }
 
-    // Job 12 rule: a hit guards the player for 1 s; with no life left the game is over: guns down, hitbox off, game over menu.
+    // A hit guards the player for 1 s; with no life left the game is over: guns down, hitbox off, game over menu.
     [Fact]
     public void HitGuardsForOneSecondAndNoLifeEndsTheGame()
     {
@@ -161,7 +161,7 @@ public class CombatTests : TestKit
         Assert.True(Named("gameOverMenu").activeSelf);
     }
 
-    // Job 12 rule: with one gun a new gun's box moves the old one to slot 2, swappable after 0.1 s; a held gun's box adds ammo; respawn is at the checkpoint with full life.
+    // With one gun a new gun's box moves the old one to slot 2, swappable after 0.1 s; a held gun's box adds ammo; respawn is at the checkpoint with full life.
     [Fact]
     public void PickupsFillTheSecondSlotAndRespawnIsAtTheCheckpoint()
     {
@@ -184,7 +184,7 @@ public class CombatTests : TestKit
         Assert.Equal(6, Player.qntVida);
     }
 
-    // Job 13: each gun in slot 1 fires its own shot from each muzzle toward the aim for one round, then reloads; the other gun rides on the back.
+    // Each gun in slot 1 fires its own shot from each muzzle toward the aim for one round, then reloads; the other gun rides on the back.
     [Fact]
     public void EachGunFiresItsShotForOneRound()
     {
@@ -216,7 +216,7 @@ public class CombatTests : TestKit
         Assert.True(rifle.weaponSprite.flipY);
     }
 
-    // Job 13 rule: the last round fires without "empty"; a dry trigger clicks "empty" and fires nothing; ammo over a gun's max (an ammo box to slot 1, a weapon box to slot 2) is cut back to it.
+    // The last round fires without "empty"; a dry trigger clicks "empty" and fires nothing; ammo over a gun's max (an ammo box to slot 1, a weapon box to slot 2) is cut back to it.
     [Fact]
     public void LastRoundThenEmptyClickAndAmmoClampedToMax()
     {
@@ -238,7 +238,7 @@ public class CombatTests : TestKit
         Assert.Equal((150, 20, 40, 8), (Player.maxBullets1, Player.lowBullets1, Player.maxBullets2, Player.lowBullets2));
     }
 
-    // Job 13 rule: fire held down repeats on the AUTO flamethrower at its rate; the SEMIAUTO shotgun fires once a press and reloads from the release.
+    // Fire held down repeats on the AUTO flamethrower at its rate; the SEMIAUTO shotgun fires once a press and reloads from the release.
     [Fact]
     public void AutoRepeatsWhileHeldSemiAutoOncePerPress()
     {
@@ -262,7 +262,7 @@ public class CombatTests : TestKit
         Assert.Equal(28, Player.qntMunWeapons[1]);
     }
 
-    // Job 13 rule: a trigger held fully down fires the SEMIAUTO shotgun once, and clicks "empty" once on each dry gun.
+    // A trigger held fully down fires the SEMIAUTO shotgun once, and clicks "empty" once on each dry gun.
     [Fact]
     public void HeldTriggerFiresSemiAutoOnceAndClicksEmptyOnce()
     {
@@ -288,7 +288,7 @@ public class CombatTests : TestKit
         }
     }
 
-    // Job 14 rule: an enemy's fire shot or bomb that hits the player leaves its fire once.
+    // An enemy's fire shot or bomb that hits the player leaves its fire once.
     [Fact]
     public void EnemyShotsOnThePlayerLeaveTheirFireOnce()
     {
@@ -302,7 +302,7 @@ public class CombatTests : TestKit
         Assert.Equal(4, Count("fire"));
     }
 
-    // Job 14: a missile flies straight into a wall and blows up; the blast leaves fire and smoke, then all of it goes.
+    // A missile flies straight into a wall and blows up; the blast leaves fire and smoke, then all of it goes.
     [Fact]
     public void MissileBlowsUpOnAWallLeavingFireAndSmoke()
     {
@@ -320,7 +320,7 @@ public class CombatTests : TestKit
         Assert.Equal(6, Player.qntVida);
     }
 
-    // Job 14 rule: a blast hurts what lies within its radius on its layers (player once, every enemy, crate, TNT, grenade set off), not an enemy beyond it.
+    // A blast hurts what lies within its radius on its layers (player once, every enemy, crate, TNT, grenade set off), not an enemy beyond it.
     [Fact]
     public void BlastHitsItsLayersWithinItsRadius()
     {
@@ -345,7 +345,7 @@ public class CombatTests : TestKit
         Assert.Equal(50, Game.score);
     }
 
-    // Job 14 rule: a grenade bounces back off a wall and blows on its fuse; one that touches an enemy blows at once.
+    // A grenade bounces back off a wall and blows on its fuse; one that touches an enemy blows at once.
     [Fact]
     public void GrenadeBouncesOffWallsAndBlowsOnFuseOrEnemy()
     {
@@ -362,7 +362,7 @@ public class CombatTests : TestKit
         Assert.Equal(1, Count("explosion"));
     }
 
-    // Job 14 rule: an enemy fires its shot at a player within its range, not beyond it nor while paused, and the shot costs a life.
+    // An enemy fires its shot at a player within its range, not beyond it nor while paused, and the shot costs a life.
     [Fact]
     public void EnemyFiresAtAPlayerInRangeNotWhilePaused()
     {
@@ -379,7 +379,7 @@ public class CombatTests : TestKit
         Until(() => Player.qntVida == 5, 100, "the enemy's shot hits");
     }
 
-    // Job 15: an enemy loses a life a bullet and at none dies once, with its score, score text and smoke; with a gun low no coins drop.
+    // An enemy loses a life a bullet and at none dies once, with its score, score text and smoke; with a gun low no coins drop.
     [Fact]
     public void EnemyShotDownScoresOnce()
     {
@@ -400,7 +400,7 @@ public class CombatTests : TestKit
         Assert.Equal(0, Count("textCoin"));
     }
 
-    // Job 15 rule: the laser kills the enemy its beam ends on, not one shielded by a wall.
+    // The laser kills the enemy its beam ends on, not one shielded by a wall.
     [Fact]
     public void LaserHurtsOnlyTheEnemyItsBeamEndsOn()
     {
@@ -414,7 +414,7 @@ public class CombatTests : TestKit
         Assert.Equal(6, shielded.life);
     }
 
-    // Job 18: stepping on the button opens its door and the green arrow points at it; the closing door shuts once the player is above it; a bullet breaks a crate.
+    // Stepping on the button opens its door and the green arrow points at it; the closing door shuts once the player is above it; a bullet breaks a crate.
     [Fact]
     public void ButtonOpensItsDoorAndClosingDoorShutsBehind()
     {
@@ -446,7 +446,7 @@ public class CombatTests : TestKit
         Assert.Equal((0, 1), (Count("crate"), Count("crateBroken")));
     }
 
-    // Job 18 rule: a door shows prompt 1 and stays shut without a key; a box opens when the interact key is let go (prompt off, glow off, open sprite, key given); the key opens the door and is spent.
+    // A door shows prompt 1 and stays shut without a key; a box opens when the interact key is let go (prompt off, glow off, open sprite, key given); the key opens the door and is spent.
     [Fact]
     public void BoxGivesTheKeyThatOpensTheDoorOnce()
     {
@@ -485,7 +485,7 @@ public class CombatTests : TestKit
         Assert.False(Shown("interact"));
     }
 
-    // Job 18 rule: an extra life box raises life and its limit by 2 up to a limit of 12, and gives nothing past it.
+    // An extra life box raises life and its limit by 2 up to a limit of 12, and gives nothing past it.
     [Fact]
     public void ExtraLifeBoxesRaiseTheLimitUpTo12()
     {

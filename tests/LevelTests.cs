@@ -6,7 +6,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The level jobs (8, 9's level side, 11, 16, 20, 21), played from the example's levels.</summary>
+/// <summary>The levels: the story session, the arcade run, the leaderboards, generation, the camera and the ambience,
+/// played from the example's levels.</summary>
 public class LevelTests : TestKit
 {
     const string Board = "_singlePlayerLeaderboard";
@@ -88,7 +89,7 @@ public class LevelTests : TestKit
 
     static string Hud(string name) => Named(name).GetComponent<Text>().text;
 
-    // Job 8: the saved run is read; pause, options and back, the quit prompt; saveDate with the play time; game over reloads the level.
+    // The saved run is read; pause, options and back, the quit prompt; saveDate with the play time; game over reloads the level.
     [Fact]
     public void StorySession()
     {
@@ -128,7 +129,7 @@ public class LevelTests : TestKit
         Assert.Equal("00150", Hud("txtScore"));
     }
 
-    // Job 9, level side: an arcade level picks the next arcade_level_N; game over wipes the run and goes to the arcade shop.
+    // An arcade level picks the next arcade_level_N; game over wipes the run and goes to the arcade shop.
     [Fact]
     public void ArcadeLevelAndGameOver()
     {
@@ -145,7 +146,7 @@ public class LevelTests : TestKit
         Assert.Equal(0, Game.score);
     }
 
-    // Job 11: the save's score reaches the board; the game-over GLOBAL RANK shows the ten rows around the player, the player's yellow.
+    // The save's score reaches the board; the game-over GLOBAL RANK shows the ten rows around the player, the player's yellow.
     [Fact]
     public void GlobalRankAfterGameOver()
     {
@@ -171,7 +172,7 @@ public class LevelTests : TestKit
         Assert.Equal((Color.yellow, Color.yellow, Color.white), (panel.txt_name[4].color, panel.txt_rank[4].color, panel.txt_name[5].color));
     }
 
-    // Job 16: "Generating... NNN%" up to 100, floor with walls and borders, enemies woken at the end, the portal once they are gone, and into the shop.
+    // "Generating... NNN%" up to 100, floor with walls and borders, enemies woken at the end, the portal once they are gone, and into the shop.
     [Fact]
     public void LevelGeneration()
     {
@@ -198,7 +199,7 @@ public class LevelTests : TestKit
         Assert.Equal(1, PlayerPrefs.GetInt("savedGame"));
     }
 
-    // Job 20: the camera follows the player leaning a sixth toward the aim; a hit shakes it with the red overlay; the map key shows the minimap camera.
+    // The camera follows the player leaning a sixth toward the aim; a hit shakes it with the red overlay; the map key shows the minimap camera.
     [Fact]
     public void CameraFollowsShakesAndMaps()
     {
@@ -236,7 +237,7 @@ public class LevelTests : TestKit
         Assert.False(map.enabled);
     }
 
-    // Job 21: the sound area starts the ambience once; lamps and torches pulse; the pop-up texts; the credits scroll.
+    // The sound area starts the ambience once; lamps and torches pulse; the pop-up texts; the credits scroll.
     [Fact]
     public void AmbienceAndPopUps()
     {
@@ -297,7 +298,7 @@ public class LevelTests : TestKit
         return Enumerable.Range(0, 10).Select(i => (p.txt_rank[i].text, p.txt_name[i].text, p.txt_name[i].color == Color.yellow)).ToArray();
     }
 
-    // Rule (job 11): a save uploads keep-best (story and arcade); the rows are the window around the player, cut at either end of the board.
+    // A save uploads keep-best (story and arcade); the rows are the window around the player, cut at either end of the board.
     [Fact]
     public void LeaderboardKeepsBestAndWindowsAtTheEnds()
     {
@@ -343,7 +344,7 @@ public class LevelTests : TestKit
         Assert.All(Enumerable.Range(1, 9), i => Assert.Equal(("", "", ""), (p.txt_rank[i].text, p.txt_name[i].text, p.txt_score[i].text)));
     }
 
-    // Rule (job 11): the Steam results reach the boards on the game's own thread.
+    // The Steam results reach the boards on the game's own thread.
     [Fact]
     public void LeaderboardResultsOnTheGameThread()
     {
@@ -356,7 +357,7 @@ public class LevelTests : TestKit
         Assert.Equal(game, found);
     }
 
-    // Rule (job 9): arcade game over puts the run back to a new run's stock, bought weapons locked again, and leaves the story run alone.
+    // Arcade game over puts the run back to a new run's stock, bought weapons locked again, and leaves the story run alone.
     [Fact]
     public void ArcadeGameOverResetsTheRun()
     {
@@ -384,7 +385,7 @@ public class LevelTests : TestKit
         Assert.Equal((300, 30, 1), (PlayerPrefs.GetInt("scoreSinglePlayer"), PlayerPrefs.GetInt("qntCoins"), PlayerPrefs.GetInt("savedGame")));
     }
 
-    // Rule (job 16): the portal stays hidden while any enemy lives; the last death shows it, turns the camera to it, then the arrow points at it.
+    // The portal stays hidden while any enemy lives; the last death shows it, turns the camera to it, then the arrow points at it.
     [Fact]
     public void PortalOnlyOnceEveryEnemyIsGone()
     {
@@ -410,7 +411,7 @@ public class LevelTests : TestKit
         Assert.True(Vector2.Distance(right, toPortal.normalized) < 0.01f);
     }
 
-    // Rule (job 16): a level with no tile whose four neighbours are floor still gets its portal, on its last tile two tiles out.
+    // A level with no tile whose four neighbours are floor still gets its portal, on its last tile two tiles out.
     [Fact]
     public void PortalWithoutAnOpenTile()
     {
@@ -425,7 +426,7 @@ public class LevelTests : TestKit
         Assert.True(Portal.activeSelf);
     }
 
-    // Rule (job 8): the pause key steps back one level: options to pause, quit prompt to pause, pause to play.
+    // The pause key steps back one level: options to pause, quit prompt to pause, pause to play.
     [Fact]
     public void PauseKeyStepsBackOneLevel()
     {

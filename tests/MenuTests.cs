@@ -6,7 +6,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The menu jobs (1-7, 9's menu side, 10), driven as a player would from the example's scenes.</summary>
+/// <summary>The splash and the menus (options, bindings, cloud save, arcade and infinity mode), driven as a player
+/// would from the example's scenes.</summary>
 public class MenuTests : TestKit
 {
     readonly string dir = Directory.CreateTempSubdirectory("menutests").FullName;
@@ -62,7 +63,7 @@ public class MenuTests : TestKit
         Host.Frames(6);
     }
 
-    // Job 1: first run writes the defaults; any key fades to the next scene in the build list.
+    // First run writes the defaults; any key fades to the next scene in the build list.
     [Fact]
     public void Splash_FirstRunDefaults_AnyKeyToMainMenu()
     {
@@ -74,7 +75,7 @@ public class MenuTests : TestKit
         Until(() => SceneName == "MainMenu", 80, "the main menu");
     }
 
-    // Rule: without a key the timers fade on their own, and later runs keep the saved settings.
+    // Without a key the timers fade on their own, and later runs keep the saved settings.
     [Fact]
     public void Splash_TimersFade_SavedSettingsKept()
     {
@@ -87,7 +88,7 @@ public class MenuTests : TestKit
         Assert.Equal(.3f, PlayerPrefs.GetFloat("musicVol"));
     }
 
-    // Job 2: the selection moves down and confirm runs CREDITS.
+    // The selection moves down and confirm runs CREDITS.
     [Fact]
     public void MainMenu_Credits()
     {
@@ -96,7 +97,7 @@ public class MenuTests : TestKit
         Until(() => SceneName == "Creditos", 5, "the credits");
     }
 
-    // Rule: the selection wraps both ways; EXIT quits.
+    // The selection wraps both ways; EXIT quits.
     [Fact]
     public void MainMenu_SelectionWraps()
     {
@@ -110,7 +111,7 @@ public class MenuTests : TestKit
         Assert.True(Host.QuitRequested);
     }
 
-    // Rule: BACK and the cancel key close the innermost panel: back to the main panel, from the controller panel to the options.
+    // BACK and the cancel key close the innermost panel: back to the main panel, from the controller panel to the options.
     [Fact]
     public void MainMenu_BackAndCancel()
     {
@@ -132,7 +133,7 @@ public class MenuTests : TestKit
         Assert.True(Named("mainMenu").activeSelf && !Named("options").activeSelf);
     }
 
-    // Job 3: a new game without a save starts at once: the intro, then story level "1" on a key.
+    // A new game without a save starts at once: the intro, then story level "1" on a key.
     [Fact]
     public void NewGame_NoSave_IntroThenLevel()
     {
@@ -145,7 +146,7 @@ public class MenuTests : TestKit
         Until(() => SceneName == "1", 60, "level 1");
     }
 
-    // Rule: with a save, NEW GAME asks first; NO keeps the save, YES starts over.
+    // With a save, NEW GAME asks first; NO keeps the save, YES starts over.
     [Fact]
     public void NewGame_WithSave_AsksFirst()
     {
@@ -162,7 +163,7 @@ public class MenuTests : TestKit
         Assert.Equal(0, PlayerPrefs.GetInt("savedGame"));
     }
 
-    // Rule: CONTINUE is red/gray and does nothing without a save; with one it goes to the shop.
+    // CONTINUE is red/gray and does nothing without a save; with one it goes to the shop.
     [Fact]
     public void Continue_OnlyWithSave()
     {
@@ -177,7 +178,7 @@ public class MenuTests : TestKit
         Until(() => SceneName == "center shop", 60, "the shop");
     }
 
-    // Job 9 (menu side): ARCADE is gray and idle without arcadeModeState; with it a new run goes to arcade_shop.
+    // ARCADE is gray and idle without arcadeModeState; with it a new run goes to arcade_shop.
     [Fact]
     public void Arcade_OnlyWithArcadeState()
     {
@@ -193,7 +194,7 @@ public class MenuTests : TestKit
         Assert.Equal((1500, "arcade_level_1"), (PlayerPrefs.GetInt("qntCoins_arcade"), PlayerPrefs.GetString("nextLevelName_arcade")));
     }
 
-    // Job 10: INFINITY MODE writes the run; the portal follows the selection; an ambient asks for "INFINITY_" + name.
+    // INFINITY MODE writes the run; the portal follows the selection; an ambient asks for "INFINITY_" + name.
     [Fact]
     public void InfinityMode_AmbientChoice()
     {
@@ -208,7 +209,7 @@ public class MenuTests : TestKit
         Until(() => printed.Any(l => l.Contains("'INFINITY_DESERT'")), 60, "INFINITY_DESERT asked");
     }
 
-    // Job 4: APPLY stores the options and sets the resolution.
+    // APPLY stores the options and sets the resolution.
     [Fact]
     public void Options_ApplyStores()
     {
@@ -221,7 +222,7 @@ public class MenuTests : TestKit
         Assert.True(Named("mainMenu").activeSelf);
     }
 
-    // Rule: resolution, language and the volumes wrap both ways.
+    // Resolution, language and the volumes wrap both ways.
     [Fact]
     public void Options_WrapAround()
     {
@@ -243,7 +244,7 @@ public class MenuTests : TestKit
         Assert.Equal("100%", ValueOf("SOUNDS").text);
     }
 
-    // Rule: the music follows the edit at once, CANCEL stores nothing, DEFAULT then APPLY stores the defaults.
+    // The music follows the edit at once, CANCEL stores nothing, DEFAULT then APPLY stores the defaults.
     [Fact]
     public void Options_CancelAndDefault()
     {
@@ -263,7 +264,7 @@ public class MenuTests : TestKit
         Assert.Equal((1f, .75f, 3), (PlayerPrefs.GetFloat("musicVol"), PlayerPrefs.GetFloat("soundVol"), PlayerPrefs.GetInt("resolution")));
     }
 
-    // Rule: a language switch changes the buttons' and translated texts.
+    // A language switch changes the buttons' and translated texts.
     [Fact]
     public void Options_LanguageSwitch()
     {
@@ -278,7 +279,7 @@ public class MenuTests : TestKit
         Assert.Equal("CREDITOS", Named("title").GetComponent<Text>().text);
     }
 
-    // Job 5: the next key is stored as "js_" + the button's name and shown on it; shoot takes a pushed stick as its axis.
+    // The next key is stored as "js_" + the button's name and shown on it; shoot takes a pushed stick as its axis.
     [Fact]
     public void Controller_BindKey()
     {
@@ -299,7 +300,7 @@ public class MenuTests : TestKit
         Assert.Equal(("Horizontal", "None"), (PlayerPrefs.GetString("js_shootAxis"), PlayerPrefs.GetString("js_shoot")));
     }
 
-    // Rule: after APPLY the menu reads a new axis binding; DEFAULT restores it.
+    // After APPLY the menu reads a new axis binding; DEFAULT restores it.
     [Fact]
     public void Controller_ApplyAndDefault()
     {
@@ -321,7 +322,7 @@ public class MenuTests : TestKit
         Assert.Equal("Vertical", PlayerPrefs.GetString("js_LjoyY"));
     }
 
-    // Job 6: a clicked key-detect row stores and shows the next key.
+    // A clicked key-detect row stores and shows the next key.
     [Fact]
     public void KeyDetect_StoresKey()
     {
@@ -332,7 +333,7 @@ public class MenuTests : TestKit
         Assert.Equal(("Q", "Q"), (PlayerPrefs.GetString("Jump Key"), Row("Jump Key").text));
     }
 
-    // Rule: a binding equal to another row's marks that row red.
+    // A binding equal to another row's marks that row red.
     [Fact]
     public void KeyDetect_DuplicateRed()
     {
@@ -343,7 +344,7 @@ public class MenuTests : TestKit
         Assert.Equal((Color.black, Color.red), (Row("Jump Key").color, Row("Interact Key").color));
     }
 
-    // Job 7: a level start writes playerInfo.dat (JSON) under persistentDataPath.
+    // A level start writes playerInfo.dat (JSON) under persistentDataPath.
     [Fact]
     public void CloudSave_LevelStartWrites()
     {
@@ -355,7 +356,7 @@ public class MenuTests : TestKit
         Assert.Equal(42, json.RootElement.GetProperty("qntCoins").GetInt32());
     }
 
-    // Rule: the cloud save round trip: what a level saved, the menu's start loads back on a clean machine.
+    // The cloud save round trip: what a level saved, the menu's start loads back on a clean machine.
     [Fact]
     public void CloudSave_RoundTrip()
     {

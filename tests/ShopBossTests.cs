@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The shops (job 17), the snake boss (19) and achievements (22), played from the example's scenes.</summary>
+/// <summary>The shops, the snake boss and achievements, played from the example's scenes.</summary>
 public class ShopBossTests : TestKit
 {
 
@@ -40,7 +40,7 @@ public class ShopBossTests : TestKit
 
     static string Dialogue => Find<shop_controller>().dialogue.GetChild(0).GetComponent<Text>().text;
 
-    // Job 17: in the story shop, buy a life and a weapon; the old weapon goes to a rack, all kept for the next visit.
+    // In the story shop, buy a life and a weapon; the old weapon goes to a rack, all kept for the next visit.
     [Fact]
     public void ShopBuysItemAndWeapon()
     {
@@ -92,7 +92,7 @@ public class ShopBossTests : TestKit
 
     static float BossLife() => All<AI_SnakeBoss>().Sum(s => s.life) + All<SnakeIABoss>().Sum(s => s.life) + Find<RedSnakeBossController>().life;
 
-    // Job 19: walking in wakes the boss and shuts the doors; shots hit; with every segment down the portal opens with the final text.
+    // Walking in wakes the boss and shuts the doors; shots hit; with every segment down the portal opens with the final text.
     [Fact]
     public void SnakeBossFight()
     {
@@ -116,7 +116,7 @@ public class ShopBossTests : TestKit
         Assert.Contains("centipede_hunter_achievement", SteamHost.Achievements);
     }
 
-    // Rule: a dead segment's death runs once, though physics steps again before the frame ends and destroys it.
+    // A dead segment's death runs once, though physics steps again before the frame ends and destroys it.
     [Fact]
     public void SegmentDiesOnceInAFrameOfTwoPhysicsSteps()
     {
@@ -139,7 +139,7 @@ public class ShopBossTests : TestKit
         Assert.Equal(1.25f, SnakeBossController.instance.velMov, 3);
     }
 
-    // Rule: the snake's head, faster than its waypoint threshold, still passes from waypoint to waypoint and reaches
+    // The snake's head, faster than its waypoint threshold, still passes from waypoint to waypoint and reaches
     // its destiny, which then changes.
     [Fact]
     public void FastSnakeHeadKeepsItsRoute()
@@ -163,7 +163,7 @@ public class ShopBossTests : TestKit
         Assert.True(destinyChanged, "the destiny " + destiny.name + " never reached");
     }
 
-    // Rule: a weapon is sold once, though interact is pressed again during the sale, and stays bought with Steam off.
+    // A weapon is sold once, though interact is pressed again during the sale, and stays bought with Steam off.
     [Fact]
     public void WeaponSoldOnceAndKeptWithoutSteam()
     {
@@ -180,7 +180,7 @@ public class ShopBossTests : TestKit
         Assert.Equal("unlocked", PlayerPrefs.GetString("weaponState2"));
     }
 
-    // Job 22: buying a weapon in the arcade shop unlocks its achievement on Steam and its arcade key.
+    // Buying a weapon in the arcade shop unlocks its achievement on Steam and its arcade key.
     [Fact]
     public void WeaponPurchaseReachesSteam()
     {
@@ -191,7 +191,7 @@ public class ShopBossTests : TestKit
         Assert.Equal("unlocked", PlayerPrefs.GetString("weaponState_arcade1"));
     }
 
-    // Rule: prices (extra life scaled by max life, ammo by clip) and refusals: no stock, full life, not enough cash.
+    // Prices (extra life scaled by max life, ammo by clip) and refusals: no stock, full life, not enough cash.
     [Fact]
     public void ShopPricesAndRefusals()
     {
@@ -223,7 +223,7 @@ public class ShopBossTests : TestKit
         Assert.Equal(20, Game.qntCoins);
     }
 
-    // Rule: a rack swap is saved under the story keys only; the arcade shop's rack keeps its own weapon.
+    // A rack swap is saved under the story keys only; the arcade shop's rack keeps its own weapon.
     [Fact]
     public void ArsenalSwapKeptPerMode()
     {
@@ -266,7 +266,7 @@ public class ShopBossTests : TestKit
         Assert.Equal((4, 2), (Player.idWeapon1, Player.qntMunWeapons[4]));
     }
 
-    // Rule: the arcade shop's exit leads to the level the last arcade level picked (nextLevelName_arcade).
+    // The arcade shop's exit leads to the level the last arcade level picked (nextLevelName_arcade).
     [Fact]
     public void ArcadeShopExitGoesToNextLevel()
     {
@@ -278,7 +278,7 @@ public class ShopBossTests : TestKit
         Assert.Equal(1, PlayerPrefs.GetInt("savedGame_arcade"));
     }
 
-    // Rule: the red snake's death blows its body up part by part, 0.5 s apart, body[0] kept, then the final text and music.
+    // The red snake's death blows its body up part by part, 0.5 s apart, body[0] kept, then the final text and music.
     [Fact]
     public void RedBossDiesPartByPart()
     {
