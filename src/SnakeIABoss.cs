@@ -64,15 +64,16 @@ public class SnakeIABoss : MonoBehaviour
 
 			float dist;
 			dist = Vector2.Distance (transform.position, NextWaypoint.transform.position);
-			// The threshold is the burst's step, so a step that passes the waypoint still reaches it;
-			// the destiny below is reached within the same step.
-			if (dist <= (SnakeBossController.instance.velMov+5) * Time.deltaTime) {
+			// The reach is the burst's step, so a step that passes the waypoint, or the destiny below,
+			// still reaches it.
+			float reach = (SnakeBossController.instance.velMov+5) * Time.deltaTime;
+			if (dist <= reach) {
 				NextWaypoint = NextWaypoint.nextPoint.GetComponent<waypointsController> ();
 			}
 
 			float distPlayer;
 			distPlayer = Vector2.Distance (transform.position, destiny.position);
-			if (distPlayer <= (SnakeBossController.instance.velMov+5) * Time.deltaTime) {
+			if (distPlayer <= reach) {
 				if (Random.value < 0.3f) {
 					// Indices are fixed to 0 to 23, so the waypoints array must have at least 24
 					// entries.
